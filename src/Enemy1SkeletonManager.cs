@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Ěĺíĺäćĺđ ńôęĺëĺňŕ 1
+/// </summary>
+public class Enemy1SkeletonManager : EnemySkeletonManager
+{
+    
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Ęîíňđîëëĺđ ńôĺëĺňîíŕ 2 ěčëčęŕ
+/// </summary>
+public class Enemy2SkeletonController : EnemySkeletonController
+{
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// ¸ ¸ÖŁÚĺęíńŃč ńęĺëĺňŕ 1
+/// </summary>
+public class MaokaiMManager : EnemySkeletonManager
+{
+
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Ěĺíĺäćĺđ ńôęĺëĺňŕ ďŕóęŕ ń#1
+/// </summary>
+public class SpiderCManager : EnemySkeletonManager
+{
+}
