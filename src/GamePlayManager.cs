@@ -270,7 +270,7 @@ public class GamePlayManager : MonoBehaviour
 
     private void KillAllEnemyRemain()
     {
-        for (int i = 0; i < listCurEnemies.Count; i++)
+        for (int i = listCurEnemies.Count - 1; i >= 0; i--)
         {
             listCurEnemies[i].GetComponent<PoolObject>().Death();
         }

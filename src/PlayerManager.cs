@@ -61,8 +61,7 @@ public class PlayerManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Adds the flat amount once per second while alive and below max; it can overshoot max health
-    /// because nothing clamps it.
+    /// Adds the flat amount once per second while alive and below max, capped at max health.
     /// </summary>
     IEnumerator RecoverHP()
     {
@@ -71,6 +70,10 @@ public class PlayerManager : MonoBehaviour
             if (control.playerState != PlayerState.Death && curHealth < health)
             {
                 curHealth += PlayerStats.instance.perAutoRecoverHealth;
+                if (curHealth > health)
+                {
+                    curHealth = health;
+                }
                 uiControl.UpdateHealthBar(curHealth / health);
                 uiManager.FloatingPopHealth(control.position, "+" + PlayerStats.instance.perAutoRecoverHealth);
             }

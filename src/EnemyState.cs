@@ -1,0 +1,11 @@
+public enum EnemyState
+{
+    Idle,
+    Move,
+    Attack,
+    Behit,
+    KnockDown,
+    KnockUp,
+    Borning,
+    Death
+}

@@ -1,0 +1,4 @@
+public enum GameState
+{
+    Playing, EndGame
+}

@@ -1,0 +1,9 @@
+using System;
+
+[Serializable]
+public class Hammer
+{
+    public bool isSelect;
+    public int rateUp;
+    public int cost;
+}

@@ -1,0 +1,4 @@
+public interface IEnemyDamagedByAttack
+{
+    void DamagedByAttack(PlayerDamage playerDamage);
+}

@@ -1,0 +1,4 @@
+public interface IEnemyDamagedBySkill
+{
+    void DamagedBySkill(PlayerDamage playerDamage, bool isSkill2);
+}

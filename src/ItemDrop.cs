@@ -1,0 +1,6 @@
+[System.Serializable]
+public class ItemDrop
+{
+    public int id;
+    public float dropRate;
+}

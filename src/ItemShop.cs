@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class ItemShop
+{
+    public GameObject item;
+    public float rate;
+}

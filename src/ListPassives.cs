@@ -1,0 +1,7 @@
+using System.Collections.Generic;
+
+[System.Serializable]
+public class ListPassives
+{
+    public List<Passive> listPassives = new List<Passive>();
+}

@@ -1,0 +1,7 @@
+using System.Collections.Generic;
+
+[System.Serializable]
+public class ListPendants
+{
+    public List<BaseItem> listPendants = new List<BaseItem>();
+}

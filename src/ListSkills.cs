@@ -1,0 +1,7 @@
+using System.Collections.Generic;
+
+[System.Serializable]
+public class ListSkills
+{
+    public List<Skill> listSkills = new List<Skill>();
+}

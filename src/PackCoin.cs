@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class PackCoin
+{
+    public int priceGem;
+    public int coinRecive;
+}

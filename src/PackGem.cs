@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class PackGem
+{
+    public float priceMoney;
+    public int gemRecive;
+}

@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class PackStamina
+{
+    public int priceGem;
+    public int staminaRecive;
+}

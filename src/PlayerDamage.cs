@@ -1,0 +1,5 @@
+public class PlayerDamage
+{
+    public float damage;
+    public bool isCrit;
+}

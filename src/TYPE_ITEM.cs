@@ -1,0 +1,7 @@
+public enum TYPE_ITEM
+{
+    WEAPON = 1,
+    ARMOR,
+    RING,
+    PENDANT
+}
