@@ -144,7 +144,10 @@ namespace UnityEngine
                 else
                     sb.Append(JsonSerializer.Serialize(p.Value));
             }
-            File.WriteAllText(loadedFrom, sb.Append('}').ToString());
+            // Written aside and renamed over, so that a reader never sees a half-written file.
+            string temp = loadedFrom + "." + Environment.ProcessId + ".tmp";
+            File.WriteAllText(temp, sb.Append('}').ToString());
+            File.Move(temp, loadedFrom, true);
         }
     }
 
