@@ -46,7 +46,7 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void BuyingStamina_RefusedAtFull_PaidInGems()
+    public void BuyingStaminaRefusedAtFullPaidInGems()
     {
         UIShopManager shop = OpenShop(4);
         Assert.True(Scene("ListPackStamina").activeSelf);
@@ -75,7 +75,7 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void CoinChestPack_OpenedToTheEnd_PaidOnce()
+    public void CoinChestPackOpenedToTheEndPaidOnce()
     {
         UIShopManager shop = OpenShop(1);
         int before = ItemCount();
@@ -112,7 +112,7 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void ComboPack_GrantedAfterItsVideos()
+    public void ComboPackGrantedAfterItsVideos()
     {
         OpenShop(0);
         UIShopComboSale combo = Host.Find<UIShopComboSale>();
@@ -134,7 +134,7 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void TenVideoCounter_TenthOpensAFreeGemChest()
+    public void TenVideoCounterTenthOpensAFreeGemChest()
     {
         UIShopManager shop = OpenShop(1);
         Assert.True(Shown("0/10"));
@@ -155,7 +155,7 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void FreeChest_CountsDownAfterItsVideo()
+    public void FreeChestCountsDownAfterItsVideo()
     {
         UIShopManager shop = OpenShop(1);
         UIOpenCoinChestFree free = Host.Find<UIOpenCoinChestFree>();
@@ -182,7 +182,7 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void CoinAndGemPacks_ForGemsAndVideos()
+    public void CoinAndGemPacksForGemsAndVideos()
     {
         UIShopManager shop = OpenShop(2);
         shop.ButtonBuyPackCoin(0);
@@ -205,7 +205,7 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void FullInventory_WarnsForChestsAndStopsComboPieces()
+    public void FullInventoryWarnsForChestsAndStopsComboPieces()
     {
         UIShopManager shop = OpenShop(1);
         shop.ButtonBuyPackGemChest(1);
