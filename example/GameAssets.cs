@@ -222,7 +222,7 @@ public static class GameAssets
 
         silk = Host.Prefab("Silk");
         silk.AddComponent<SphereCollider>().isTrigger = true;
-        silk.AddComponent<Rigidbody>().useGravity = false;
+        silk.AddComponent<Rigidbody>();
         SpiderMSilk spiderSilk = silk.AddComponent<SpiderMSilk>();
         Set(spiderSilk, "data", enemies["SpiderM"].GetComponent<EnemySkeletonController>().data);
         spiderSilk.scaleDamage = 1;

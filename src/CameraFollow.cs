@@ -39,7 +39,10 @@ public class CameraFollow : MonoBehaviour
         if (cameState == CameState.EndWave)
         {
             pos.x = Mathf.MoveTowards(pos.x, target, speedEndWave * Time.deltaTime);
-            if (pos.x == target) cameState = CameState.Following;
+            if (pos.x == target)
+            {
+                cameState = CameState.Following;
+            }
         }
         else
         {

@@ -44,12 +44,9 @@ public class SelectMapPanel : MonoBehaviour
         audioSource.Play();
     }
 
-    /// <summary>
-    /// The last page's next is the first page again.
-    /// </summary>
     public void ClickNext()
     {
-        GamePlayManager.curPanelSelectMap = (GamePlayManager.curPanelSelectMap + 1) % pages.Length;
+        GamePlayManager.curPanelSelectMap++;
         ShowPage();
     }
 

@@ -228,8 +228,6 @@ public class UIGamePlayManager : MonoBehaviour
 
     public void ButtonMainMenu()
     {
-        // The end screens leave timeScale at 0.
-        Time.timeScale = 1f;
         LoadingScene.instance.LoadMainMenu();
     }
 }

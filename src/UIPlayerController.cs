@@ -20,13 +20,6 @@ public class UIPlayerController : MonoBehaviour
         instance = this;
     }
 
-    private void Start()
-    {
-        Player data = PlayerManager.instance.data;
-        int level = PlayerStats.playerData.level;
-        UpdateExpBar((float)PlayerProfile.GetEXP() / (data.baseExp + (data.baseExp + level) * level));
-    }
-
     public void UpdateHealthBar(float fill)
     {
         healthBar.fillAmount = fill;

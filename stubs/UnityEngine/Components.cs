@@ -7,8 +7,6 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public Vector3 velocity { get; set; }
-        public bool isKinematic { get; set; }
-        public bool useGravity { get; set; } = true;
 
         public Vector3 position { get { return transform.position; } set { transform.position = value; } }
 
@@ -17,8 +15,7 @@ namespace UnityEngine
 
         internal void Step()
         {
-            if (!isKinematic)
-                transform.position += velocity * Time.fixedDeltaTime;
+            transform.position += velocity * Time.fixedDeltaTime;
         }
     }
 
@@ -40,7 +37,6 @@ namespace UnityEngine
 
         public Collider collider { get; }
         public GameObject gameObject { get { return collider.gameObject; } }
-        public Transform transform { get { return collider.transform; } }
     }
 
     public struct AnimatorStateInfo
@@ -54,8 +50,6 @@ namespace UnityEngine
     {
         [NonSerialized] readonly Dictionary<int, AnimatorStateInfo> layers = new Dictionary<int, AnimatorStateInfo>();
 
-        public readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-        public float speed = 1f;
 
         public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity)
         {
@@ -66,11 +60,6 @@ namespace UnityEngine
         {
             return layers.TryGetValue(layerIndex, out AnimatorStateInfo s) ? s : new AnimatorStateInfo();
         }
-
-        public void SetTrigger(string name) { parameters[name] = true; }
-        public void SetBool(string name, bool value) { parameters[name] = value; }
-        public void SetFloat(string name, float value) { parameters[name] = value; }
-        public void SetInteger(string name, int value) { parameters[name] = value; }
     }
 
     public class AudioClip : Object { }
@@ -79,8 +68,6 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1f;
-        public bool loop;
-        public bool mute;
 
         // Every clip this source started, in order.
         public readonly List<AudioClip> played = new List<AudioClip>();
@@ -92,10 +79,6 @@ namespace UnityEngine
             played.Add(clip);
             isPlaying = true;
         }
-
-        public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { played.Add(clip); }
-
-        public void Stop() { isPlaying = false; }
     }
 
     public static class AudioListener
@@ -106,8 +89,6 @@ namespace UnityEngine
     public class Sprite : Object { }
 
     public class Texture : Object { }
-
-    public class Texture2D : Texture { }
 
     public class Font : Object { }
 
@@ -126,10 +107,8 @@ namespace UnityEngine
     public class Material : Object
     {
         public readonly Dictionary<int, Texture> textures = new Dictionary<int, Texture>();
-        public readonly Dictionary<int, Color> colors = new Dictionary<int, Color>();
 
         public void SetTexture(int nameID, Texture value) { textures[nameID] = value; }
-        public void SetColor(int nameID, Color value) { colors[nameID] = value; }
     }
 
     public sealed class MaterialPropertyBlock
@@ -153,8 +132,6 @@ namespace UnityEngine
         }
     }
 
-    public class MeshRenderer : Renderer { }
-
     public class SkinnedMeshRenderer : Renderer { }
 
     public class SpriteRenderer : Renderer
@@ -172,7 +149,6 @@ namespace UnityEngine
         public MainModule main { get { return new MainModule(this); } }
 
         public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
 
         public struct MainModule
         {

@@ -414,7 +414,7 @@ namespace UnityEngine
             invokes.RemoveAll(i => ReferenceEquals(i.owner, owner));
         }
 
-        internal static Object Clone(Object original, Transform parent, bool worldStays, Vector3? pos, Quaternion? rot)
+        internal static Object Clone(Object original, Transform parent, Vector3? pos, Quaternion? rot)
         {
             if (!Object.Alive(original))
                 throw new ArgumentException("The Object you want to instantiate is null.");
@@ -438,11 +438,6 @@ namespace UnityEngine
                 dst.name = src.name + "(Clone)";
                 if (!(parent is null))
                     dst.transform.SetParent(parent, false);
-                if (worldStays)
-                {
-                    dst.transform.position = src.transform.position;
-                    dst.transform.rotation = src.transform.rotation;
-                }
                 if (pos.HasValue)
                 {
                     dst.transform.position = pos.Value;

@@ -36,33 +36,23 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object
         {
-            return (T)Runtime.Clone(original, null, false, null, null);
+            return (T)Runtime.Clone(original, null, null, null);
         }
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
-            return (T)Runtime.Clone(original, parent, false, null, null);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-        {
-            return (T)Runtime.Clone(original, parent, worldPositionStays, null, null);
+            return (T)Runtime.Clone(original, parent, null, null);
         }
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            return (T)Runtime.Clone(original, null, false, position, rotation);
+            return (T)Runtime.Clone(original, null, position, rotation);
         }
 
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            return (T)Runtime.Clone(original, parent, false, position, rotation);
-        }
-
-        public static void Destroy(Object obj, float t = 0f)
+        public static void Destroy(Object obj)
         {
             if (Alive(obj))
-                Runtime.destroyQueue.Add((obj, Time.time + t));
+                Runtime.destroyQueue.Add((obj, (float)Time.now));
         }
 
     }
@@ -75,16 +65,12 @@ namespace UnityEngine
 
         public string tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
-
-        public GameObject(string name, params Type[] components)
+        public GameObject(string name)
         {
             this.name = name;
             transform = new Transform();
             Attach(transform);
             Runtime.roots.Add(this);
-            foreach (Type t in components)
-                AddComponent(t);
         }
 
         public Transform transform { get; private set; }
@@ -246,13 +232,21 @@ namespace UnityEngine
             }
             Coroutine co = new Coroutine(this, routine);
             Runtime.coroutines.Add(co);
-            co.Step();
+            try
+            {
+                co.Step();
+            }
+            catch (Exception e)
+            {
+                co.done = true;
+                Runtime.LogException(e);
+            }
             return co;
         }
 
         public void Invoke(string methodName, float time)
         {
-            Runtime.invokes.Add((this, methodName, Time.time + time));
+            Runtime.invokes.Add((this, methodName, (float)Time.now + time));
         }
 
         public static void print(object message) { Debug.Log(message); }
@@ -262,7 +256,6 @@ namespace UnityEngine
     {
         public static T CreateInstance<T>() where T : ScriptableObject { return (T)Activator.CreateInstance(typeof(T), true); }
 
-        public static ScriptableObject CreateInstance(Type type) { return (ScriptableObject)Activator.CreateInstance(type, true); }
     }
 
     [AttributeUsage(AttributeTargets.Field)]

@@ -21,7 +21,6 @@ namespace UnityEngine
         }
 
         public static void Log(object message) { Write(message?.ToString() ?? "Null"); }
-        public static void LogWarning(object message) { Write("Warning: " + message); }
         public static void LogError(object message) { Write("Error: " + message); }
     }
 
@@ -75,8 +74,6 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key) { return keys.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return keys.Contains(key) && !prevKeys.Contains(key); }
         public static float GetAxisRaw(string axisName) { return axes.TryGetValue(axisName, out float v) ? v : 0f; }
-        public static bool GetMouseButton(int button) { return buttons[button]; }
-        public static bool GetMouseButtonDown(int button) { return buttons[button] && !prevButtons[button]; }
         public static bool GetMouseButtonUp(int button) { return !buttons[button] && prevButtons[button]; }
     }
 
@@ -111,18 +108,10 @@ namespace UnityEngine
         static T Get<T>(string key, T defaultValue) { return Values.TryGetValue(key, out object v) && v is T t ? t : defaultValue; }
 
         public static void SetInt(string key, int value) { Set(key, value); }
-        public static void SetFloat(string key, float value) { Set(key, value); }
         public static void SetString(string key, string value) { Set(key, value); }
         public static int GetInt(string key, int defaultValue = 0) { return Get(key, defaultValue); }
-        public static float GetFloat(string key, float defaultValue = 0f) { return Get(key, defaultValue); }
         public static string GetString(string key, string defaultValue = "") { return Get(key, defaultValue); }
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
-
-        public static void DeleteKey(string key)
-        {
-            Values.Remove(key);
-            Save();
-        }
 
         public static void DeleteAll()
         {
@@ -151,36 +140,27 @@ namespace UnityEngine
         }
     }
 
-    // Like Unity's serializer: public fields and [SerializeField] fields, [Serializable] nested types, enums as numbers, no constructors called.
+    // Like Unity's serializer: public fields and [SerializeField] fields, [Serializable] nested types, enums as numbers; a type without a parameterless constructor is made without one.
     public static class JsonUtility
     {
-        public static string ToJson(object obj) { return ToJson(obj, false); }
-
-        public static string ToJson(object obj, bool prettyPrint)
+        public static string ToJson(object obj)
         {
             if (obj is null)
                 return "";
             MemoryStream ms = new MemoryStream();
-            using (Utf8JsonWriter w = new Utf8JsonWriter(ms, new JsonWriterOptions { Indented = prettyPrint, Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping }))
+            using (Utf8JsonWriter w = new Utf8JsonWriter(ms, new JsonWriterOptions { Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping }))
                 WriteObject(w, obj);
             return Encoding.UTF8.GetString(ms.ToArray());
         }
 
-        public static T FromJson<T>(string json) { return (T)FromJson(json, typeof(T)); }
-
-        public static object FromJson(string json, Type type)
+        public static T FromJson<T>(string json)
         {
             if (string.IsNullOrWhiteSpace(json))
-                return null;
-            object obj = Runtime.New(type);
-            FromJsonOverwrite(json, obj);
-            return obj;
-        }
-
-        public static void FromJsonOverwrite(string json, object objectToOverwrite)
-        {
+                return default(T);
+            object obj = Runtime.New(typeof(T));
             using (JsonDocument doc = JsonDocument.Parse(json))
-                ReadFields(doc.RootElement, objectToOverwrite);
+                ReadFields(doc.RootElement, obj);
+            return (T)obj;
         }
 
         static bool Writable(Type t)
@@ -274,8 +254,6 @@ namespace UnityEngine
         {
             return Host.resources.TryGetValue(path, out Object o) ? o as T : null;
         }
-
-        public static Object Load(string path) { return Load<Object>(path); }
     }
 }
 
@@ -288,7 +266,13 @@ namespace UnityEngine.SceneManagement
 
     public static class SceneManager
     {
-        public static void LoadScene(string sceneName) { Runtime.pendingScene = sceneName; }
+        public static void LoadScene(string sceneName)
+        {
+            if (Host.scenes.ContainsKey(sceneName))
+                Runtime.pendingScene = sceneName;
+            else
+                Debug.LogError("Scene '" + sceneName + "' couldn't be loaded because it has not been added to the build settings");
+        }
 
         public static Scene GetActiveScene() { return new Scene { name = Runtime.activeScene }; }
     }

@@ -3,18 +3,9 @@ namespace UnityEngine.EventSystems
 {
     public class UIBehaviour : MonoBehaviour { }
 
-    public class EventSystem : UIBehaviour
-    {
-        public static EventSystem current { get; set; }
-    }
-
     public class PointerEventData
     {
-        public PointerEventData() { }
-        public PointerEventData(EventSystem eventSystem) { }
-
         public Vector2 position { get; set; }
-        public Vector2 delta { get; set; }
         public Camera pressEventCamera { get; set; }
     }
 
