@@ -220,14 +220,4 @@ public class UIGamePlayManager : MonoBehaviour
         SelectMapPanel.isClickNext = true;
         SelectMapPanel.instance.EnableInforMap(true);
     }
-
-    public void ButtonSelectMap()
-    {
-        SelectMapPanel.instance.EnableSelectMap(true);
-    }
-
-    public void ButtonMainMenu()
-    {
-        LoadingScene.instance.LoadMainMenu();
-    }
 }

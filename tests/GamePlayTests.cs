@@ -269,7 +269,7 @@ public class GamePlayTests : GameTest
         Fight(0);
         PlayerPrefs.SetString("chest_free_timecd", DateTime.UtcNow.ToString());
         PlayerPrefs.SetInt("chest_free_timeremain", 3600);
-        Send(game, "OnApplicationQuit");
+        Host.Quit();
         Assert.Equal(6, NotificationManager.scheduled.Count);
         Assert.InRange(NotificationManager.scheduled[5].Delay.TotalSeconds, 3590, 3600);
         Assert.Equal(new[] { 8, 16, 32, 48, 1 }, NotificationManager.scheduled.Take(5).Select(n => (int)n.Delay.TotalHours));

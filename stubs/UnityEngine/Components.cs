@@ -21,7 +21,6 @@ namespace UnityEngine
 
     public class Collider : Component
     {
-        public bool enabled = true;
         public bool isTrigger;
     }
 
@@ -33,10 +32,9 @@ namespace UnityEngine
 
     public class Collision
     {
-        public Collision(Collider other) { collider = other; }
+        internal Collision(GameObject other) { gameObject = other; }
 
-        public Collider collider { get; }
-        public GameObject gameObject { get { return collider.gameObject; } }
+        public GameObject gameObject { get; }
     }
 
     public struct AnimatorStateInfo
@@ -69,16 +67,9 @@ namespace UnityEngine
         public AudioClip clip;
         public float volume = 1f;
 
-        // Every clip this source started, in order.
-        public readonly List<AudioClip> played = new List<AudioClip>();
-
         public bool isPlaying { get; private set; }
 
-        public void Play()
-        {
-            played.Add(clip);
-            isPlaying = true;
-        }
+        public void Play() { isPlaying = true; }
     }
 
     public static class AudioListener
@@ -113,23 +104,12 @@ namespace UnityEngine
 
     public sealed class MaterialPropertyBlock
     {
-        public readonly Dictionary<int, Color> colors = new Dictionary<int, Color>();
-
-        public void SetColor(int nameID, Color value) { colors[nameID] = value; }
+        public void SetColor(int nameID, Color value) { }
     }
 
     public class Renderer : Component
     {
-        public bool enabled = true;
-        // The last block set, copied as Unity copies it.
-        [NonSerialized] public MaterialPropertyBlock propertyBlock;
-
-        public void SetPropertyBlock(MaterialPropertyBlock properties)
-        {
-            propertyBlock = new MaterialPropertyBlock();
-            foreach (KeyValuePair<int, Color> c in properties.colors)
-                propertyBlock.colors[c.Key] = c.Value;
-        }
+        public void SetPropertyBlock(MaterialPropertyBlock properties) { }
     }
 
     public class SkinnedMeshRenderer : Renderer { }
@@ -137,39 +117,22 @@ namespace UnityEngine
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite;
-        public Color color = Color.white;
     }
 
     public class ParticleSystem : Component
     {
-        public Color startColor = Color.white;
+        public MainModule main { get { return new MainModule(); } }
 
-        public bool isPlaying { get; private set; }
-
-        public MainModule main { get { return new MainModule(this); } }
-
-        public void Play() { isPlaying = true; }
+        public void Play() { }
 
         public struct MainModule
         {
-            readonly ParticleSystem system;
-
-            internal MainModule(ParticleSystem system) { this.system = system; }
-
-            public MinMaxGradient startColor
-            {
-                get { return new MinMaxGradient(system.startColor); }
-                set { system.startColor = value.color; }
-            }
+            public MinMaxGradient startColor { set { } }
         }
 
         public struct MinMaxGradient
         {
-            public Color color;
-
-            public MinMaxGradient(Color color) { this.color = color; }
-
-            public static implicit operator MinMaxGradient(Color color) { return new MinMaxGradient(color); }
+            public static implicit operator MinMaxGradient(Color color) { return new MinMaxGradient(); }
         }
     }
 
@@ -180,7 +143,7 @@ namespace UnityEngine
             get
             {
                 foreach (Camera c in Host.FindAll<Camera>())
-                    if (c.CompareTag("MainCamera"))
+                    if (c.gameObject.tag == "MainCamera")
                         return c;
                 return null;
             }

@@ -13,7 +13,7 @@ namespace UnityEngine
         internal static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         internal static readonly Dictionary<string, Object> resources = new Dictionary<string, Object>();
 
-        public static float frameTime = 1f / 60f;
+        internal const float frameTime = 1f / 60f;
         public static string prefsPath = "playerprefs.json";
         public static List<string> log = new List<string>();
 
@@ -37,6 +37,13 @@ namespace UnityEngine
             int frames = (int)Math.Ceiling(seconds / frameTime - 1e-4);
             for (int i = 0; i < frames; i++)
                 Runtime.Frame();
+        }
+
+        // As Unity does when the player quits: OnApplicationQuit to the scene's active behaviours.
+        public static void Quit()
+        {
+            foreach (MonoBehaviour m in FindAll<MonoBehaviour>())
+                Runtime.Send(m, "OnApplicationQuit");
         }
 
         public static void SetKey(KeyCode key, bool held)
@@ -65,13 +72,13 @@ namespace UnityEngine
         {
             if (!Touching(a, b))
                 return;
-            Runtime.SendAll(a.gameObject, "OnCollisionEnter", new Collision(b));
-            Runtime.SendAll(b.gameObject, "OnCollisionEnter", new Collision(a));
+            Runtime.SendAll(a.gameObject, "OnCollisionEnter", new Collision(b.gameObject));
+            Runtime.SendAll(b.gameObject, "OnCollisionEnter", new Collision(a.gameObject));
         }
 
         static bool Touching(Collider a, Collider b)
         {
-            return a && b && a.enabled && b.enabled && a.gameObject.activeInHierarchy && b.gameObject.activeInHierarchy;
+            return Object.Alive(a) && Object.Alive(b) && a.gameObject.activeInHierarchy && b.gameObject.activeInHierarchy;
         }
 
         public static void SetScreen(int width, int height)
@@ -119,7 +126,6 @@ namespace UnityEngine
             Time.frameCount = 0;
             Time.scale = 1f;
             Time.fixedStep = 0.02f;
-            frameTime = 1f / 60f;
             Input.keys.Clear();
             Input.prevKeys.Clear();
             Input.axes.Clear();

@@ -28,8 +28,6 @@ namespace UnityEngine
 
         public static bool operator !=(Object a, Object b) { return !(a == b); }
 
-        public static implicit operator bool(Object o) { return Alive(o); }
-
         public override bool Equals(object other) { return other is Object o ? this == o : other is null && !Alive(this); }
 
         public override int GetHashCode() { return id; }
@@ -89,8 +87,6 @@ namespace UnityEngine
             activeSelfFlag = value;
             Runtime.Refresh(this);
         }
-
-        public bool CompareTag(string tag) { return this.tag == tag; }
 
         internal void Attach(Component c)
         {
@@ -183,11 +179,8 @@ namespace UnityEngine
         public GameObject gameObject { get { return go; } internal set { go = value; } }
         public Transform transform { get { return go.transform; } }
         public override string name { get { return go.name; } set { go.name = value; } }
-        public string tag { get { return go.tag; } set { go.tag = value; } }
 
-        public bool CompareTag(string tag) { return go.tag == tag; }
         public T GetComponent<T>() { return go.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return go.GetComponent(type); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return go.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
     }

@@ -9,10 +9,7 @@ namespace Spine.Unity
     {
         public string initialSkinName;
 
-        // The skin the last Initialize put on show.
-        public string shownSkin;
-
-        public void Initialize(bool overwrite) { shownSkin = initialSkinName; }
+        public void Initialize(bool overwrite) { }
     }
 }
 

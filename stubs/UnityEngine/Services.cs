@@ -21,13 +21,12 @@ namespace UnityEngine
         }
 
         public static void Log(object message) { Write(message?.ToString() ?? "Null"); }
-        public static void LogError(object message) { Write("Error: " + message); }
+        internal static void LogError(object message) { Write("Error: " + message); }
     }
 
     public enum NetworkReachability
     {
         NotReachable,
-        ReachableViaCarrierDataNetwork,
         ReachableViaLocalAreaNetwork
     }
 
@@ -55,7 +54,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0,
         C = 99,
         E = 101,
         Q = 113,
@@ -92,8 +90,7 @@ namespace UnityEngine
                     loadedFrom = Host.prefsPath;
                     if (File.Exists(loadedFrom))
                         foreach (JsonProperty p in JsonDocument.Parse(File.ReadAllText(loadedFrom)).RootElement.EnumerateObject())
-                            values[p.Name] = p.Value.ValueKind == JsonValueKind.String ? p.Value.GetString()
-                                : p.Value.TryGetInt32(out int i) ? i : (object)p.Value.GetSingle();
+                            values[p.Name] = p.Value.ValueKind == JsonValueKind.String ? p.Value.GetString() : (object)p.Value.GetInt32();
                 }
                 return values;
             }
@@ -119,19 +116,14 @@ namespace UnityEngine
             Save();
         }
 
-        // Floats are written with a decimal point so that they load back as floats.
-        public static void Save()
+        static void Save()
         {
             StringBuilder sb = new StringBuilder("{");
             foreach (KeyValuePair<string, object> p in Values)
             {
                 if (sb.Length > 1)
                     sb.Append(',');
-                sb.Append(JsonSerializer.Serialize(p.Key)).Append(':');
-                if (p.Value is float f)
-                    sb.Append(f.ToString("0.0########", CultureInfo.InvariantCulture));
-                else
-                    sb.Append(JsonSerializer.Serialize(p.Value));
+                sb.Append(JsonSerializer.Serialize(p.Key)).Append(':').Append(JsonSerializer.Serialize(p.Value));
             }
             // Written aside and renamed over, so that a reader never sees a half-written file.
             string temp = loadedFrom + "." + Environment.ProcessId + ".tmp";

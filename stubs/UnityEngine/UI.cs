@@ -32,10 +32,7 @@ namespace UnityEngine.UI
     using UnityEngine.EventSystems;
 
     [RequireComponent(typeof(RectTransform))]
-    public class Graphic : UIBehaviour
-    {
-        public Color color = Color.white;
-    }
+    public class Graphic : UIBehaviour { }
 
     public class Text : Graphic
     {
