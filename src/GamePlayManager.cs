@@ -345,7 +345,7 @@ public class GamePlayManager : MonoBehaviour
             // Picks a point in 1..totalDropRate and finds the item whose cumulative band holds it.
             // Example: rates 30, 50, 20 give bounds 30, 80, 100; a pick of 65 lands in the second
             // band.
-            float num = Random.Range(1, totalDropRate + 1);
+            float num = Random.Range(1, totalDropRate);
             float temp = 0;
             for (int i = 0; i < map.itemDrops.Count; i++)
             {

@@ -63,6 +63,10 @@ public class InforMapManager : MonoBehaviour
         //chuyen listEnemies
         int curEnemy = detail.listEnemies.Count - 1;
         int maxEnemy;
+        for (int i = 0; i < listImgEnemies.Length; i++)
+        {
+            listImgEnemies[i].gameObject.SetActive(false);
+        }
         // listImgEnemies must hold at least 5 images.
         if (detail.listEnemies.Count < 5)
         {
@@ -340,7 +344,7 @@ public class InforMapManager : MonoBehaviour
 
     void ChangeUI()
     {
-        RectTransform[] listTmp = uiFullSlot.gameObject.transform.GetComponentsInChildren<RectTransform>();
+        RectTransform[] listTmp = uiFullSlot.gameObject.transform.GetComponentsInChildren<RectTransform>(true);
         foreach (RectTransform imgTmp in listTmp)
         {
             if (imgTmp.GetComponent<Text>() != null)

@@ -422,8 +422,9 @@ public class PlayerController : MonoBehaviour
         PlayAnimation("Idle");
         yield return new WaitForSeconds(timeBinding);
         m_Transform.GetChild(4).GetChild(0).gameObject.SetActive(false);
-        // Returns to Idle after the wait even if another state was set in the meantime.
-        SetStateIdle();
+        // Returns to Idle after the wait even if another state was set in the meantime, unless the
+        // hero died.
+        if(playerState!=PlayerState.Death) SetStateIdle();
     }
     public void SetStateBehit(){
         playerState = PlayerState.Behit;

@@ -433,9 +433,7 @@ public class PlayerManager : MonoBehaviour
 
         if (isLevelUp == true)
         {
-            // Even after carrying remainders through the loop, exp is stored as 0 once any level
-            // was gained.
-            PlayerProfile.SetEXP(0);
+            PlayerProfile.SetEXP(exp);
             uiManager.ShowLevelUp(true);
             uiManager.SetValueLevelUp(playerData);
         }

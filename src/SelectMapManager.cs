@@ -32,6 +32,7 @@ public class SelectMapManager : MonoBehaviour {
         // 15 to 29, so listMaps needs at least that many entries.
         int beginIndex =  GamePlayManager.curPanelSelectMap*15;
         int endIndex = (GamePlayManager.curPanelSelectMap+1)*15;
+        totalStar = 0;
         for(int i = beginIndex;i<endIndex;i++){
             Map curMap = listMaps.listMaps[i];
             // Converts the list index to the slot on this page, 0 to 14, used for both maps and
@@ -66,9 +67,7 @@ public class SelectMapManager : MonoBehaviour {
                     maps[indexMap].GetChild(3).gameObject.SetActive(true);
                     path[indexMap].SetActive(true);
                     Transform starMap = maps[indexMap].GetChild(3).GetChild(1);
-                    // This loop turns off the same stars the next loop turns back on, so stars
-                    // beyond curMap.star are left as they were.
-                    for(int j=0;j<curMap.star;j++){
+                    for(int j=0;j<starMap.childCount;j++){
                         starMap.GetChild(j).gameObject.SetActive(false);
                     }
                     for(int j=0;j<curMap.star;j++){
@@ -79,7 +78,6 @@ public class SelectMapManager : MonoBehaviour {
                 default:
                     break;
             }
-            // totalStar is never reset here, so every OnEnable adds the page's stars again.
             if(curMap.state==3)
                 totalStar+=curMap.star;
         }

@@ -637,7 +637,7 @@ public class UICraftManager : MonoBehaviour {
         totalExpMaterial -= (int)valueExpLevel[listMaterialPowerUp[index].level-1];
         listMaterialPowerUp.RemoveAt(index);
       
-        ShowExpVsNameItemCraft ();
+        ShowItemCraft ();
         ShowListMaterialPowerUp();
         ResetUI(curIndexTypeInventory);
         MainMenuManager.instance.AudioUnEquipItem();
@@ -670,9 +670,7 @@ public class UICraftManager : MonoBehaviour {
     }
 
     public void ButtonPowerUpItem(){
-        // This checks the item last opened in the detail popup, not curItemPowerUp, so a level-up
-        // can pass this check with only a popup item chosen.
-        if(curSelectedItemInventory.id == 0)
+        if(curItemPowerUp.id == 0)
             LoadingScene.instance.PopUp("没有选择装备!");
         else{
             if(listMaterialPowerUp.Count > 0){
@@ -992,8 +990,12 @@ public class UICraftManager : MonoBehaviour {
         totalRateEvolve = 0;
 
         // Redraws the same item, which now has its new star after a success, and re-adds the base
-        // coin price for the next attempt.
-        ShowItemEvolve();
+        // coin price for the next attempt. A five-star item cannot evolve further, so the target
+        // is cleared instead.
+        if(curItemEvolve.star < 5)
+            ShowItemEvolve();
+        else
+            ResetStateEvolve();
     }
 
     private void EvolveSuccess(){

@@ -92,6 +92,6 @@ public class UIEvolveSuccess : MonoBehaviour
 
     public void CloseThis()
     {
-        gameObject.SetActive(false);
+        if (canClose) gameObject.SetActive(false);
     }
 }

@@ -190,7 +190,7 @@ public class UIShopComboSale : MonoBehaviour
     private void ChangeUI()
     {
         // Includes inactive children, so the full-slot popup is translated even while hidden.
-        RectTransform[] m_rtfs = popUpFullSlot.gameObject.transform.GetComponentsInChildren<RectTransform>();
+        RectTransform[] m_rtfs = popUpFullSlot.gameObject.transform.GetComponentsInChildren<RectTransform>(true);
         for (int i = 0; i < m_rtfs.Length; i++)
         {
             if (m_rtfs[i].GetComponent<Text>() != null)

@@ -986,7 +986,7 @@ public class UIShopManager : MonoBehaviour
     }
     void ChangeUI1()
     {
-        RectTransform[] uiContraints = popUp_fullSlot.gameObject.transform.GetComponentsInChildren<RectTransform>();
+        RectTransform[] uiContraints = popUp_fullSlot.gameObject.transform.GetComponentsInChildren<RectTransform>(true);
 
         for (int i = 0; i < uiContraints.Length; i++)
         {

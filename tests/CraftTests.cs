@@ -89,11 +89,11 @@ public class CraftTests : GameTest
     }
 
     [Fact]
-    public void PowerUpRefusesCappedTargetLockedMaterialAndNoMaterial()
+    public void PowerUpRefusesCappedTargetLockedMaterialNoMaterialAndNoTarget()
     {
         OpenMenu();
         AddSwords(0, 1, 10);
-        AddSwords(0, 2);
+        AddSwords(0, 3);
         OpenCraft();
         craft.ButtonSelectTypeCraft();
 
@@ -118,6 +118,17 @@ public class CraftTests : GameTest
         Assert.Equal("装备已上锁", PopUp());
         craft.ButtonPowerUpItem();
         Assert.Equal("EMPTY MATERIAL!", PopUp());
+
+        // Materials stay when the target is let go; nothing is powered up or paid.
+        craft.ButtonClickItemInventory(2);
+        craft.ButtonClickItemInventory(0);
+        craft.ButtonUnCraftItem();
+        craft.ButtonPowerUpItem();
+        Assert.Equal("没有选择装备!", PopUp());
+        craft.ButtonUnMaterialPowerUp(0);
+        Host.Wait(2.1f);
+        Assert.Equal(2000, PlayerProfile.GetCoin());
+        Assert.Equal(5, SavedSwords().listSwords.Count);
     }
 
     // Target first in the grid, then three materials of its type and star; the first hammer.
@@ -164,6 +175,26 @@ public class CraftTests : GameTest
         Assert.False(Field<GameObject[]>(craft, "listCheckHammer")[0].activeSelf);
         // The same item stays chosen, at the price of its new star.
         Assert.Equal("1000", Text("txtCostCoin"));
+    }
+
+    [Fact]
+    public void EvolveToFiveStarsLetsTheTargetGo()
+    {
+        OpenMenu();
+        PlayerProfile.AddCoin(2000);
+        ChooseEvolve(3);
+        BaseItem target = items.listSwords.listSwords[1];
+        craft.ButtonClickHammer(1);
+        craft.ButtonClickHammer(2);
+
+        // 20% real and 60% from the three hammers; this seed's deciding roll is below 80.
+        Random.InitState(1);
+        craft.ButtonOKStartEvolve();
+        Host.Wait(5.6f);
+
+        Assert.Equal(5, target.star);
+        Assert.False(Field<GameObject>(craft, "imgItemEvolve").activeSelf);
+        Assert.Equal("0", Text("txtCostCoin"));
     }
 
     [Fact]

@@ -260,6 +260,17 @@ public class EnemyTests : GameTest
         Host.Wait(2.1f);
         Assert.Equal(PlayerState.Idle, control.playerState);
         Assert.False(control.transform.GetChild(4).GetChild(0).gameObject.activeSelf);
+
+        // Killed while bound, the hero stays dead when the web lets go.
+        foreach (float startHealth in new[] { 100f, 1f })
+        {
+            hero.curHealth = startHealth;
+            silk = PoolManager.instance.ReuseActive(GameAssets.silk, control.position, Quaternion.identity);
+            Host.Trigger(silk.GetComponent<Collider>(), hero.GetComponent<Collider>());
+        }
+        Assert.Equal(PlayerState.Death, control.playerState);
+        Host.Wait(5); // past the slow motion of the lost level
+        Assert.Equal(PlayerState.Death, control.playerState);
     }
 
     [Fact]

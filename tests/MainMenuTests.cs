@@ -36,6 +36,11 @@ public class MainMenuTests : GameTest
         Assert.True(Host.FindActive("Map2").transform.GetChild(1).gameObject.activeSelf);
         Assert.Null(Host.FindActive("Page2"));
 
+        // Map 5's boss makes four enemies; map 1 then shows only its three.
+        GamePlayManager.curIndexMap = 4;
+        SelectMapPanel.instance.EnableInforMap(true);
+        Assert.Equal(4, Enumerable.Range(0, 5).Count(i => Host.FindActive("Enemy" + i) != null));
+        SelectMapPanel.instance.EnableInforMap(false);
         Host.Find<SelectMapManager>().SelectMap(0);
         Assert.Equal(0, GamePlayManager.curIndexMap);
         Assert.Same(GameAssets.maps[0], GamePlayManager.curMap);
