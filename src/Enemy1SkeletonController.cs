@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Ęîíňđîëëĺđ ńôĺëĺňîíŕ 1 ěčëčęŕ
+/// Контроллер сфелетона 1 милика
 /// </summary>
 public class Enemy1SkeletonController : EnemySkeletonController
 {

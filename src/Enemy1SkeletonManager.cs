@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Ěĺíĺäćĺđ ńôęĺëĺňŕ 1
+/// Менеджер сфкелета 1
 /// </summary>
 public class Enemy1SkeletonManager : EnemySkeletonManager
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Ŕňŕęŕ ÷ĺéńňâčé
+/// Атака чействий
 /// </summary>
 public class Enemy2SkeletonAttack : EnemySkeletonAttack
 {

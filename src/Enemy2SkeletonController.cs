@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Ęîíňđîëëĺđ ńôĺëĺňîíŕ 2 ěčëčęŕ
+/// Контроллер сфелетона 2 милика
 /// </summary>
 public class Enemy2SkeletonController : EnemySkeletonController
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Ěĺíĺäćĺđ ńęĺëĺňŕ 2
+/// Менеджер скелета 2
 /// </summary>
 public class Enemy2SkeletonManager : EnemySkeletonManager
 {

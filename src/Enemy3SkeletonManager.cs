@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Ěĺíĺäćĺđ ńôęĺëĺňŕ 3
+/// Менеджер сфкелета 3
 /// </summary>
 public class Enemy3SkeletonManager : EnemySkeletonManager
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Ŕňŕęŕ ń#1 
+/// Атака с#1 
 /// </summary>
 public class Enemy4SkeletonAttack : EnemySkeletonAttack
 {

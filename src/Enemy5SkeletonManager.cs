@@ -1,6 +1,6 @@
 using UnityEngine;
 /// <summary>
-/// Ěĺíĺäćĺđ ńôęĺëĺňŕ 5
+/// Менеджер сфкелета 5
 /// </summary>
 public class Enemy5SkeletonManager : EnemySkeletonManager
 {

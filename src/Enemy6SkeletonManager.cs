@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Ěĺíĺäćĺđ ńôęĺëĺňŕ 6
+/// Менеджер сфкелета 6
 /// </summary>
 public class Enemy6SkeletonManager : EnemySkeletonManager
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Ŕňŕęŕ ďŕóęŕ ń#1 
+/// Атака паука с#1 
 /// </summary>
 public class SpiderCAttack : EnemySkeletonAttack
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Ęîíňđîëëĺđ ńôĺëĺňîíŕ ďŕóęŕ ń#1 ěčëčęŕ
+/// Контроллер сфелетона паука с#1 милика
 /// </summary>
 
 public class SpiderCController : EnemySkeletonController

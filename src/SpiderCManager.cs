@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Ěĺíĺäćĺđ ńôęĺëĺňŕ ďŕóęŕ ń#1
+/// Менеджер сфкелета паука с#1
 /// </summary>
 public class SpiderCManager : EnemySkeletonManager
 {

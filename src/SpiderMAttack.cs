@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Ŕňŕęŕ ďŕóęŕ ě#1 
+/// Атака паука м#1 
 /// </summary>
 public class SpiderMAttack : EnemySkeletonAttack
 {
