@@ -623,7 +623,7 @@ public class GamePlayManager : MonoBehaviour
     {
         // Exp gain is a percent bonus on top of the base amount: 20 soul at perExpGain 50 gives
         // (150 * 20) / 100 = 30.
-        int exp = (int)(((float)(PlayerStats.instance.perExpGain + 100) * amount) / 100f);
+        int exp = (int)(((PlayerStats.instance.perExpGain + 100) * amount) / 100f);
         totalExpRewaded += exp;
         playerManager.UpdateExp(exp);
     }

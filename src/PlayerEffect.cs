@@ -35,7 +35,7 @@ public class PlayerEffect : MonoBehaviour
         }
         for(int i=0;i<listParticleHitSlash.Length;i++){
             ParticleSystem.MainModule particleHitSlash= listParticleHitSlash[i].main;
-            particleHitSlash.startColor= (ParticleSystem.MinMaxGradient)listColorHitSlash[indexColor];
+            particleHitSlash.startColor= listColorHitSlash[indexColor];
             
 
         }

@@ -1112,7 +1112,6 @@ public class UIShopManager : MonoBehaviour
                 else if (uiContraints[i].gameObject.name == "Pack3 (1)")
                 {
                     RectTransform[] uiContraints1 = uiContraints[i].gameObject.transform.GetComponentsInChildren<RectTransform>();
-                    int num1 = 0;
                     for (int j = 0; j < uiContraints1.Length; j++)
                     {
                         if (uiContraints1[j].name == "Price")
@@ -1122,7 +1121,6 @@ public class UIShopManager : MonoBehaviour
                             int num = PlayerProfile.GetCountIapWatchVideo(3);
                             uiContraints1[j].GetComponentInChildren<Text>().text = "看" + num + "/" + IAPControl.ADSTIMES[3] + "次广告";
                         }
-                        num1 = num1 + 1;
                     }
                 }
                 else if (uiContraints[i].gameObject.name == "Pack3 (2)")
