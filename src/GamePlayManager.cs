@@ -332,9 +332,9 @@ public class GamePlayManager : MonoBehaviour
         // countDropedItem.
         if(curIndexMap == 0 && countDropedItem == 0 && !PlayerPrefs.HasKey("xiaofsdmr"))
         {
-            int index1 = Random.Range(0, map.itemDrops.Count);
-            GameObject item1 = map.listItems[map.itemDrops[index1].id].gameObject;
-            Instantiate(item1, dropPos, item1.transform.rotation);
+            int itemIndex = Random.Range(0, map.itemDrops.Count);
+            GameObject item = map.listItems[map.itemDrops[itemIndex].id].gameObject;
+            Instantiate(item, dropPos, item.transform.rotation);
             PlayerPrefs.SetInt("xiaofsdmr", 1);
             SoundManager.instance.PlayDropItem();
 
@@ -345,19 +345,19 @@ public class GamePlayManager : MonoBehaviour
             // Picks a point in 1..totalDropRate and finds the item whose cumulative band holds it.
             // Example: rates 30, 50, 20 give bounds 30, 80, 100; a pick of 65 lands in the second
             // band.
-            float num = Random.Range(1, totalDropRate);
-            float temp = 0;
+            float pick = Random.Range(1, totalDropRate);
+            float prevBound = 0;
             for (int i = 0; i < map.itemDrops.Count; i++)
             {
 
-                if (num > temp && num <= dropRateItems[i])
+                if (pick > prevBound && pick <= dropRateItems[i])
                 {
                     GameObject item = map.listItems[map.itemDrops[i].id].gameObject;
                     Instantiate(item, dropPos, item.transform.rotation);
                     SoundManager.instance.PlayDropItem();
                     break;
                 }
-                temp = dropRateItems[i];
+                prevBound = dropRateItems[i];
             }
         }
         
@@ -423,7 +423,7 @@ public class GamePlayManager : MonoBehaviour
     private void CheckMissions()
     {
         countStar = 0;
-        int num = 2;
+        int failSlot = 2;
         for (int i = 0; i < 3; i++)
         {
             MissionInGame mission = map.listMissionInGame[i];
@@ -436,8 +436,8 @@ public class GamePlayManager : MonoBehaviour
                         countStar++;
                     }
                     else {
-                        uiManager.UpdateEachMission(mission, false, num);
-                        num--;
+                        uiManager.UpdateEachMission(mission, false, failSlot);
+                        failSlot--;
                     }
                     break;
                 case 1:
@@ -447,8 +447,8 @@ public class GamePlayManager : MonoBehaviour
                         countStar++;
                     }
                     else {
-                        uiManager.UpdateEachMission(mission, false, num);
-                        num--;
+                        uiManager.UpdateEachMission(mission, false, failSlot);
+                        failSlot--;
                     }
                     break;
                 case 2:
@@ -458,8 +458,8 @@ public class GamePlayManager : MonoBehaviour
                         countStar++;
                     }
                     else {
-                        uiManager.UpdateEachMission(mission, false, num);
-                        num--;
+                        uiManager.UpdateEachMission(mission, false, failSlot);
+                        failSlot--;
                     }
                     break;
                 case 3:
@@ -469,8 +469,8 @@ public class GamePlayManager : MonoBehaviour
                         countStar++;
                     }
                     else {
-                        uiManager.UpdateEachMission(mission, false, num);
-                        num--;
+                        uiManager.UpdateEachMission(mission, false, failSlot);
+                        failSlot--;
                     }
                     break;
                 case 4:
@@ -480,8 +480,8 @@ public class GamePlayManager : MonoBehaviour
                         countStar++;
                     }
                     else {
-                        uiManager.UpdateEachMission(mission, false, num);
-                        num--;
+                        uiManager.UpdateEachMission(mission, false, failSlot);
+                        failSlot--;
                     }
                     break;
                 case 5:
@@ -491,8 +491,8 @@ public class GamePlayManager : MonoBehaviour
                         countStar++;
                     }
                     else {
-                        uiManager.UpdateEachMission(mission, false, num);
-                        num--;
+                        uiManager.UpdateEachMission(mission, false, failSlot);
+                        failSlot--;
                     }
                     break;
             }
@@ -751,7 +751,7 @@ public class GamePlayManager : MonoBehaviour
     /// </summary>
     private void InitPoolEnemies()
     {
-        int[] temp = new int[map.listEnemies.Count];
+        int[] maxCountPerEnemy = new int[map.listEnemies.Count];
 
         for (int i = 0; i < wave.listWave.Count; i++)
         {
@@ -759,9 +759,9 @@ public class GamePlayManager : MonoBehaviour
             for (int j = 0; j < curWave.miniWaves.Count; j++)
             {
                 MiniWave miniWave = curWave.miniWaves[j];
-                if (miniWave.countEnemy > temp[miniWave.idEnemy])
+                if (miniWave.countEnemy > maxCountPerEnemy[miniWave.idEnemy])
                 {
-                    temp[miniWave.idEnemy] = miniWave.countEnemy;
+                    maxCountPerEnemy[miniWave.idEnemy] = miniWave.countEnemy;
                 }
             }
         }
@@ -770,9 +770,9 @@ public class GamePlayManager : MonoBehaviour
         int maxCountSpiderChild = 0;
         int maxMaokaiChild = 0;
 
-        for (int i = 0; i < temp.Length; i++)
+        for (int i = 0; i < maxCountPerEnemy.Length; i++)
         {
-            if (temp[i] == 0)
+            if (maxCountPerEnemy[i] == 0)
                 continue;
 
             int id = map.listEnemies[i].GetComponent<Entity>().id;
@@ -788,50 +788,50 @@ public class GamePlayManager : MonoBehaviour
                     break;
 
                 default:
-                    pool.CreatePool(map.listEnemies[i], temp[i]);
+                    pool.CreatePool(map.listEnemies[i], maxCountPerEnemy[i]);
 
                     break;
             }
             switch (id)
             {
                 case 4:
-                    pool.CreatePoolSkillEnemy5(temp[i] + 2);
-                    pool.CreatePoolAttackEnemy5(temp[i] + 2);
+                    pool.CreatePoolSkillEnemy5(maxCountPerEnemy[i] + 2);
+                    pool.CreatePoolAttackEnemy5(maxCountPerEnemy[i] + 2);
                     break;
 
                 case 5:
-                    pool.CreatePoolArrow(temp[i]);
+                    pool.CreatePoolArrow(maxCountPerEnemy[i]);
                     break;
 
                 case 6:
-                    if (temp[i] > maxCountSpiderChild)
+                    if (maxCountPerEnemy[i] > maxCountSpiderChild)
                     {
-                        maxCountSpiderChild = temp[i];
+                        maxCountSpiderChild = maxCountPerEnemy[i];
                     }
                     break;
 
                 case 7:
                     // Each id 7 enemy reserves eight spider children. The spider child pool takes
                     // the largest need of ids 6, 7 and 12, not their sum.
-                    if (temp[i] * 8 > maxCountSpiderChild)
+                    if (maxCountPerEnemy[i] * 8 > maxCountSpiderChild)
                     {
-                        maxCountSpiderChild = temp[i] * 8;
+                        maxCountSpiderChild = maxCountPerEnemy[i] * 8;
                     }
 
-                    pool.CreatePoolSpiderSilk(temp[i]);
+                    pool.CreatePoolSpiderSilk(maxCountPerEnemy[i]);
                     break;
 
                 // Maokai children add up over ids 8 and 9, unlike the spider children.
                 case 8:
-                    maxMaokaiChild += temp[i];
+                    maxMaokaiChild += maxCountPerEnemy[i];
                     break;
 
                 case 9:
-                    maxMaokaiChild += temp[i];
+                    maxMaokaiChild += maxCountPerEnemy[i];
                     break;
 
                 case 11:
-                    pool.CreatePoolBossStone(temp[i] * 8);
+                    pool.CreatePoolBossStone(maxCountPerEnemy[i] * 8);
                     break;
 
                 case 12:
@@ -861,10 +861,10 @@ public class GamePlayManager : MonoBehaviour
     {
         // Disables every object tagged Enemy as well as the player's controller and audio, so
         // nothing keeps playing sound under the end panel.
-        GameObject[] objs = GameObject.FindGameObjectsWithTag("Enemy");
-        for (int i = 0; i < objs.Length; i++)
+        GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
+        for (int i = 0; i < enemies.Length; i++)
         {
-            objs[i].SetActive(false);
+            enemies[i].SetActive(false);
         }
         playerController.enabled = false;
         playerController.GetComponent<AudioSource>().enabled = false;

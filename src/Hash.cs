@@ -17,19 +17,19 @@ public static class Hash
     {
         // Every three digits from the right get a dot, so "1234567" becomes "1.234.567". An empty
         // string returns empty.
-        int num1 = (value.Length - 1) / 3;
-        int num2 = value.Length - num1 * 3;
+        int groupCount = (value.Length - 1) / 3;
+        int headLength = value.Length - groupCount * 3;
         string str = string.Empty;
 
-        for (int index = num1 - 1; index >= 0; --index)
+        for (int index = groupCount - 1; index >= 0; --index)
         {
-            str = value[index * 3 + 2 + num2] + str;
-            str = value[index * 3 + 1 + num2] + str;
-            str = value[index * 3 + 0 + num2] + str;
+            str = value[index * 3 + 2 + headLength] + str;
+            str = value[index * 3 + 1 + headLength] + str;
+            str = value[index * 3 + 0 + headLength] + str;
             str = "." + str;
         }
         
-        for (int index = num2 - 1; index >= 0; --index)
+        for (int index = headLength - 1; index >= 0; --index)
             str = value[index] + str;
         return str;
     }

@@ -55,28 +55,28 @@ public static class Notification
 			NotifiFixed(i);
 		}
 
-		DateTime timeQuite;
+		DateTime timeSave;
 		try
 		{
-			timeQuite = Convert.ToDateTime(PlayerPrefs.GetString("chest_free_timecd"));
+			timeSave = Convert.ToDateTime(PlayerPrefs.GetString("chest_free_timecd"));
 		}
 		catch (Exception)
 		{
 			// If the saved time is missing or unparsable, elapsed time counts as zero and the full
 			// remaining countdown is used.
-			timeQuite = DateTime.UtcNow;
+			timeSave = DateTime.UtcNow;
 		}
 
 		var currentTime = DateTime.UtcNow;
-		var timeCount = (currentTime - timeQuite).TotalSeconds;
+		var timeCount = (currentTime - timeSave).TotalSeconds;
 
 		// For example, 3600 seconds remaining and 600 elapsed leaves 3000. Zero or less means the
 		// chest is already free, so nothing is scheduled.
-		int timeOption = PlayerPrefs.GetInt("chest_free_timeremain") - (int) timeCount;
+		int timeRemain = PlayerPrefs.GetInt("chest_free_timeremain") - (int) timeCount;
 
-		if (timeOption > 0)
+		if (timeRemain > 0)
 		{
-			NotifiCustom(5, timeOption);
+			NotifiCustom(5, timeRemain);
 		}
 	}
 

@@ -60,10 +60,10 @@ public class PoolManager : MonoBehaviour
             parentObj.transform.parent = transform;
             for (int i = 0; i < poolSize; i++)
             {
-                GameObject gb = Instantiate(prefab);
-                gb.SetActive(false);
-                poolDictionary[poolKey].Add(gb);
-                gb.transform.parent = parentObj.transform;
+                GameObject pooledObject = Instantiate(prefab);
+                pooledObject.SetActive(false);
+                poolDictionary[poolKey].Add(pooledObject);
+                pooledObject.transform.parent = parentObj.transform;
             }
         }
     }
@@ -80,9 +80,9 @@ public class PoolManager : MonoBehaviour
             parentObj.transform.parent = canvas;
             for (int i = 0; i < poolSize; i++)
             {
-                GameObject gb = Instantiate(prefab,canvas);
-                gb.SetActive(false);
-                poolDictionary[poolKey].Add(gb);
+                GameObject pooledObject = Instantiate(prefab,canvas);
+                pooledObject.SetActive(false);
+                poolDictionary[poolKey].Add(pooledObject);
                 // This re-parents the holder to the manager on every iteration, while the pooled
                 // objects stay under the canvas.
                 parentObj.transform.parent = transform;
@@ -190,10 +190,10 @@ public class PoolManager : MonoBehaviour
                 }
             }
             //nếu không có thì tạo thêm theo prefab
-            GameObject gameObject = Instantiate(prefab, position, rotation);
-            gameObject.SetActive(false);
-            poolDictionary[poolKey].Add(gameObject);
-            return gameObject;
+            GameObject newObject = Instantiate(prefab, position, rotation);
+            newObject.SetActive(false);
+            poolDictionary[poolKey].Add(newObject);
+            return newObject;
         }
         // Unregistered prefabs still return null instead of creating a pool.
         return null;

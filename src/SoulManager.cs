@@ -11,7 +11,7 @@ public class SoulManager : PoolObject
     [SerializeField]private float speedSoul;
     private Transform m_Transform;
     private Vector3 offset = new Vector3(0, 1, 0);
-    bool check = true;
+    bool isFlying = true;
     private Vector3 p0, p1;
     float time;
     [SerializeField] float timeDestroy;
@@ -29,7 +29,7 @@ public class SoulManager : PoolObject
         p0 = m_Transform.position;
         p1 = p0 + new Vector3(0, 5, 0);
         time = 0;
-        check = true;
+        isFlying = true;
     }
     private void FixedUpdate()
     {
@@ -42,10 +42,10 @@ public class SoulManager : PoolObject
         }
         // The end point follows the player each step, so the curve bends as the player moves.
         m_Transform.position = CalculateBezierPoint(time, p0, p1, PlayerController.instance.position + offset);
-        // check makes the disappear coroutine start only once per activation.
-        if(check && time == 1)
+        // isFlying makes the disappear coroutine start only once per activation.
+        if(isFlying && time == 1)
         {
-            check = false;
+            isFlying = false;
             StartCoroutine(DestroySoul());       
         }
     }
