@@ -8,14 +8,14 @@ public class PlayerAttack : MonoBehaviour
         manager = PlayerManager.instance;
     }
     /// <summary>
-    /// Any collider tagged Enemy must carry an IEnemyDamagedByAttack component, otherwise slave is
+    /// Any collider tagged Enemy must carry an IEnemyDamagedByAttack component, otherwise enemy is
     /// null and the call throws.
     /// </summary>
     private void OnTriggerEnter(Collider col) {
         if(col.gameObject.tag=="Enemy"){
-            IEnemyDamagedByAttack slave = col.gameObject.GetComponent<IEnemyDamagedByAttack>();
+            IEnemyDamagedByAttack enemy = col.gameObject.GetComponent<IEnemyDamagedByAttack>();
 
-            slave.DamagedByAttack(manager.CaculateDamageAttack());
+            enemy.DamagedByAttack(manager.CaculateDamageAttack());
         }
     }
 }

@@ -261,12 +261,12 @@ public class PlayerController : MonoBehaviour
     }
     private IEnumerator InitGhostCountDown(){
         canGhost = false;
-        GameObject playerGone = PoolManager.instance.ReuseActive(playerGhost);
+        GameObject ghost = PoolManager.instance.ReuseActive(playerGhost);
         // If the pool returns nothing, canGhost is restored at once with no wait.
-        if(playerGone!= null){
+        if(ghost!= null){
             // The ghost copies the current clip and its normalized time so it freezes the same
             // pose.
-            playerGone.GetComponent<PlayerGhost>().Init(position,curAnimation,m_Animator.GetCurrentAnimatorStateInfo(0).normalizedTime);
+            ghost.GetComponent<PlayerGhost>().Init(position,curAnimation,m_Animator.GetCurrentAnimatorStateInfo(0).normalizedTime);
             yield return new WaitForSeconds(time2Ghost);
         }
         canGhost = true;

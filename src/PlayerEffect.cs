@@ -49,11 +49,11 @@ public class PlayerEffect : MonoBehaviour
                 listSetMeshes[i].meshs[j].gameObject.SetActive(false);
             }  
         }
-        int curArmor = ItemsManager.instance.curArmor.color;
+        int armorColor = ItemsManager.instance.curArmor.color;
         int indexMesh;
         // Colors 0 to 5 share set 0; above that set = color - 5, e.g. color 7 uses set 2.
-        if(curArmor<6) indexMesh = 0;
-        else indexMesh = curArmor-5;
+        if(armorColor<6) indexMesh = 0;
+        else indexMesh = armorColor-5;
         for(int i=0;i<listSetMeshes[indexMesh].meshs.Length;i++){
             listSetMeshes[indexMesh].meshs[i].gameObject.SetActive(true);
         } 

@@ -76,25 +76,25 @@ public class PlayerMenu : MonoBehaviour
             }
         }
 
-        var id = ItemsManager.instance.curArmor.color;
-        int type;
+        var armorColor = ItemsManager.instance.curArmor.color;
+        int indexMesh;
         // Colors 0-5 share mesh set 0 and only swap the armour texture; color 6 and above picks
         // mesh set color - 5.
-        if (id < 6)
+        if (armorColor < 6)
         {
-            armorMaterial.SetTexture(Shader.PropertyToID("_MainTex"), listTextureArmor[id]);
-            type = 0;
+            armorMaterial.SetTexture(Shader.PropertyToID("_MainTex"), listTextureArmor[armorColor]);
+            indexMesh = 0;
         }
         else
         {
-            type = id - 5;
+            indexMesh = armorColor - 5;
         }
-        for (int i = 0; i < listSetMeshes[type].meshs.Length; i++)
+        for (int i = 0; i < listSetMeshes[indexMesh].meshs.Length; i++)
         {
-            listSetMeshes[type].meshs[i].gameObject.SetActive(true);
+            listSetMeshes[indexMesh].meshs[i].gameObject.SetActive(true);
         }
         // The eye texture follows the mesh set, so listTextureEyes needs one entry per set.
-        eyeMaterial.SetTexture(Shader.PropertyToID("_MainTex"), listTextureEyes[type]);
+        eyeMaterial.SetTexture(Shader.PropertyToID("_MainTex"), listTextureEyes[indexMesh]);
     }
 
 }
