@@ -167,8 +167,8 @@ public class UIShopComboSale : MonoBehaviour
         // Prefab path follows "Item/<type>/<type>_<color>_<star>", e.g. ("Sword", 4, 3) loads
         // "Item/Sword/Sword_4_3". A missing prefab makes Resources.Load return null and
         // GetComponent throws.
-        string str_j = typeName + "_" + color + "_" + star;
-        Item item = Resources.Load<GameObject>("Item/" + typeName + "/" + str_j).GetComponent<Item>();
+        string prefabName = typeName + "_" + color + "_" + star;
+        Item item = Resources.Load<GameObject>("Item/" + typeName + "/" + prefabName).GetComponent<Item>();
         // Any typeName other than these four loads the prefab but adds nothing.
         switch (typeName)
         {
@@ -190,20 +190,20 @@ public class UIShopComboSale : MonoBehaviour
     private void ChangeUI()
     {
         // Includes inactive children, so the full-slot popup is translated even while hidden.
-        RectTransform[] m_rtfs = popUpFullSlot.gameObject.transform.GetComponentsInChildren<RectTransform>(true);
-        for (int i = 0; i < m_rtfs.Length; i++)
+        RectTransform[] rectTransforms = popUpFullSlot.gameObject.transform.GetComponentsInChildren<RectTransform>(true);
+        for (int i = 0; i < rectTransforms.Length; i++)
         {
-            if (m_rtfs[i].GetComponent<Text>() != null)
+            if (rectTransforms[i].GetComponent<Text>() != null)
             {
                 // Matching is by substring, so these labels must keep the exact English text in
                 // the prefab to be replaced.
-                if (m_rtfs[i].GetComponent<Text>().text.Contains("WARNING"))
+                if (rectTransforms[i].GetComponent<Text>().text.Contains("WARNING"))
                 {
-                    m_rtfs[i].GetComponent<Text>().text = m_rtfs[i].GetComponent<Text>().text.Replace("WARNING", "警告");
+                    rectTransforms[i].GetComponent<Text>().text = rectTransforms[i].GetComponent<Text>().text.Replace("WARNING", "警告");
                 }
-                if (m_rtfs[i].GetComponent<Text>().text.Contains("YOUR INVENTORY IS FULL! YOUR ITEMS WILL BE DESTROYED IF YOU DON'T HAVE AVAILABLE SLOT"))
+                if (rectTransforms[i].GetComponent<Text>().text.Contains("YOUR INVENTORY IS FULL! YOUR ITEMS WILL BE DESTROYED IF YOU DON'T HAVE AVAILABLE SLOT"))
                 {
-                    m_rtfs[i].GetComponent<Text>().text = m_rtfs[i].GetComponent<Text>().text.Replace("YOUR INVENTORY IS FULL! YOUR ITEMS WILL BE DESTROYED IF YOU DON'T HAVE AVAILABLE SLOT", "你的背包已满！你可以将不用装备出售或销毁");
+                    rectTransforms[i].GetComponent<Text>().text = rectTransforms[i].GetComponent<Text>().text.Replace("YOUR INVENTORY IS FULL! YOUR ITEMS WILL BE DESTROYED IF YOU DON'T HAVE AVAILABLE SLOT", "你的背包已满！你可以将不用装备出售或销毁");
                 }
             }
         }
@@ -212,18 +212,18 @@ public class UIShopComboSale : MonoBehaviour
     {
         // Every Text child named "Price" is overwritten with the watch-ad caption, whatever price
         // it held in the prefab.
-        RectTransform[] m_rtfs = this.gameObject.transform.GetComponentsInChildren<RectTransform>();
-        for (int i = 0; i < m_rtfs.Length; i++)
+        RectTransform[] rectTransforms = this.gameObject.transform.GetComponentsInChildren<RectTransform>();
+        for (int i = 0; i < rectTransforms.Length; i++)
         {
-            if (m_rtfs[i].GetComponent<Text>() != null)
+            if (rectTransforms[i].GetComponent<Text>() != null)
             {
-                if (m_rtfs[i].gameObject.name == "Price")
+                if (rectTransforms[i].gameObject.name == "Price")
                 {
                     // The font comes from MainMenuManager's stamina label, so
                     // MainMenuManager.instance must exist before this Awake runs.
-                    m_rtfs[i].GetComponent<Text>().font = MainMenuManager.instance.txtStamina.font;
-                    m_rtfs[i].GetComponent<Text>().fontSize = 35;
-                    m_rtfs[i].GetComponent<Text>().text = "看广告领取";
+                    rectTransforms[i].GetComponent<Text>().font = MainMenuManager.instance.txtStamina.font;
+                    rectTransforms[i].GetComponent<Text>().fontSize = 35;
+                    rectTransforms[i].GetComponent<Text>().text = "看广告领取";
                 }
             }
         }
@@ -235,140 +235,140 @@ public class UIShopComboSale : MonoBehaviour
     /// </summary>
     public void ChangePrice()
     {
-        RectTransform[] m_rtfs = this.gameObject.transform.GetComponentsInChildren<RectTransform>();
-        for (int i = 0; i < m_rtfs.Length; i++)
+        RectTransform[] rectTransforms = this.gameObject.transform.GetComponentsInChildren<RectTransform>();
+        for (int i = 0; i < rectTransforms.Length; i++)
         {
             // Pack labels map to product ids out of order: Pack1→6, Pack2..Pack5→11..14,
             // Pack6..Pack9→7..10. Renaming or reordering pack objects changes which counter each
             // label shows.
-            if (m_rtfs[i].gameObject.name == "Pack1")
+            if (rectTransforms[i].gameObject.name == "Pack1")
             {
-                RectTransform[] rtfs = m_rtfs[i].gameObject.transform.GetComponentsInChildren<RectTransform>();
-                for (int j = 0; j < rtfs.Length; j++)
+                RectTransform[] packRectTransforms = rectTransforms[i].gameObject.transform.GetComponentsInChildren<RectTransform>();
+                for (int j = 0; j < packRectTransforms.Length; j++)
                 {
                     // Only children named exactly "Price_Sale" inside a pack get the ad-progress
                     // text; GetComponent<Text> throws if such a child has no Text.
-                    if (rtfs[j].name == "Price_Sale")
+                    if (packRectTransforms[j].name == "Price_Sale")
                     {
-                        rtfs[j].GetComponent<Text>().font = MainMenuManager.instance.txtStamina.font;
-                        rtfs[j].GetComponent<Text>().fontSize = 35;
+                        packRectTransforms[j].GetComponent<Text>().font = MainMenuManager.instance.txtStamina.font;
+                        packRectTransforms[j].GetComponent<Text>().fontSize = 35;
                         int count = PlayerProfile.GetCountIapWatchVideo(6);
                         // Label reads "watched count / required count", e.g. 2 watched of
                         // ADSTIMES[6] = 5 gives "请观看2/5次广告". ADSTIMES must have at least 15
                         // entries for index 14.
-                        rtfs[j].GetComponentInChildren<Text>().text = "请观看" + count + "/" + IAPControl.ADSTIMES[6] + "次广告";
+                        packRectTransforms[j].GetComponentInChildren<Text>().text = "请观看" + count + "/" + IAPControl.ADSTIMES[6] + "次广告";
                     }
                 }
             }
-            else if (m_rtfs[i].gameObject.name == "Pack2")
+            else if (rectTransforms[i].gameObject.name == "Pack2")
             {
-                RectTransform[] rtfs = m_rtfs[i].gameObject.transform.GetComponentsInChildren<RectTransform>();
-                for (int j = 0; j < rtfs.Length; j++)
+                RectTransform[] packRectTransforms = rectTransforms[i].gameObject.transform.GetComponentsInChildren<RectTransform>();
+                for (int j = 0; j < packRectTransforms.Length; j++)
                 {
-                    if (rtfs[j].name == "Price_Sale")
+                    if (packRectTransforms[j].name == "Price_Sale")
                     {
-                        rtfs[j].GetComponent<Text>().font = MainMenuManager.instance.txtStamina.font;
-                        rtfs[j].GetComponent<Text>().fontSize = 35;
+                        packRectTransforms[j].GetComponent<Text>().font = MainMenuManager.instance.txtStamina.font;
+                        packRectTransforms[j].GetComponent<Text>().fontSize = 35;
                         int count = PlayerProfile.GetCountIapWatchVideo(11);
-                        rtfs[j].GetComponentInChildren<Text>().text = "请观看" + count + "/" + IAPControl.ADSTIMES[11] + "次广告";
+                        packRectTransforms[j].GetComponentInChildren<Text>().text = "请观看" + count + "/" + IAPControl.ADSTIMES[11] + "次广告";
                     }
                 }
             }
-            else if (m_rtfs[i].gameObject.name == "Pack3")
+            else if (rectTransforms[i].gameObject.name == "Pack3")
             {
-                RectTransform[] rtfs = m_rtfs[i].gameObject.transform.GetComponentsInChildren<RectTransform>();
-                for (int j = 0; j < rtfs.Length; j++)
+                RectTransform[] packRectTransforms = rectTransforms[i].gameObject.transform.GetComponentsInChildren<RectTransform>();
+                for (int j = 0; j < packRectTransforms.Length; j++)
                 {
-                    if (rtfs[j].name == "Price_Sale")
+                    if (packRectTransforms[j].name == "Price_Sale")
                     {
-                        rtfs[j].GetComponent<Text>().font = MainMenuManager.instance.txtStamina.font;
-                        rtfs[j].GetComponent<Text>().fontSize = 35;
+                        packRectTransforms[j].GetComponent<Text>().font = MainMenuManager.instance.txtStamina.font;
+                        packRectTransforms[j].GetComponent<Text>().fontSize = 35;
                         int count = PlayerProfile.GetCountIapWatchVideo(12);
-                        rtfs[j].GetComponentInChildren<Text>().text = "请观看" + count + "/" + IAPControl.ADSTIMES[12] + "次广告";
+                        packRectTransforms[j].GetComponentInChildren<Text>().text = "请观看" + count + "/" + IAPControl.ADSTIMES[12] + "次广告";
                     }
                 }
             }
-            else if (m_rtfs[i].gameObject.name == "Pack4")
+            else if (rectTransforms[i].gameObject.name == "Pack4")
             {
-                RectTransform[] rtfs = m_rtfs[i].gameObject.transform.GetComponentsInChildren<RectTransform>();
-                for (int j = 0; j < rtfs.Length; j++)
+                RectTransform[] packRectTransforms = rectTransforms[i].gameObject.transform.GetComponentsInChildren<RectTransform>();
+                for (int j = 0; j < packRectTransforms.Length; j++)
                 {
-                    if (rtfs[j].name == "Price_Sale")
+                    if (packRectTransforms[j].name == "Price_Sale")
                     {
-                        rtfs[j].GetComponent<Text>().font = MainMenuManager.instance.txtStamina.font;
-                        rtfs[j].GetComponent<Text>().fontSize = 35;
-                        int counts = PlayerProfile.GetCountIapWatchVideo(13);
-                        rtfs[j].GetComponentInChildren<Text>().text = "请观看" + counts + "/" + IAPControl.ADSTIMES[13] + "次广告";
+                        packRectTransforms[j].GetComponent<Text>().font = MainMenuManager.instance.txtStamina.font;
+                        packRectTransforms[j].GetComponent<Text>().fontSize = 35;
+                        int count = PlayerProfile.GetCountIapWatchVideo(13);
+                        packRectTransforms[j].GetComponentInChildren<Text>().text = "请观看" + count + "/" + IAPControl.ADSTIMES[13] + "次广告";
                     }
                 }
             }
-            else if (m_rtfs[i].gameObject.name == "Pack5")
+            else if (rectTransforms[i].gameObject.name == "Pack5")
             {
-                RectTransform[] rtfs = m_rtfs[i].gameObject.transform.GetComponentsInChildren<RectTransform>();
-                for (int j = 0; j < rtfs.Length; j++)
+                RectTransform[] packRectTransforms = rectTransforms[i].gameObject.transform.GetComponentsInChildren<RectTransform>();
+                for (int j = 0; j < packRectTransforms.Length; j++)
                 {
-                    if (rtfs[j].name == "Price_Sale")
+                    if (packRectTransforms[j].name == "Price_Sale")
                     {
-                        rtfs[j].GetComponent<Text>().font = MainMenuManager.instance.txtStamina.font;
-                        rtfs[j].GetComponent<Text>().fontSize = 35;
+                        packRectTransforms[j].GetComponent<Text>().font = MainMenuManager.instance.txtStamina.font;
+                        packRectTransforms[j].GetComponent<Text>().fontSize = 35;
                         int count = PlayerProfile.GetCountIapWatchVideo(14);
-                        rtfs[j].GetComponentInChildren<Text>().text = "请观看" + count + "/" + IAPControl.ADSTIMES[14] + "次广告";
+                        packRectTransforms[j].GetComponentInChildren<Text>().text = "请观看" + count + "/" + IAPControl.ADSTIMES[14] + "次广告";
                     }
                 }
             }
-            else if (m_rtfs[i].gameObject.name == "Pack6")
+            else if (rectTransforms[i].gameObject.name == "Pack6")
             {
-                RectTransform[] rtfs = m_rtfs[i].gameObject.transform.GetComponentsInChildren<RectTransform>();
-                for (int j = 0; j < rtfs.Length; j++)
+                RectTransform[] packRectTransforms = rectTransforms[i].gameObject.transform.GetComponentsInChildren<RectTransform>();
+                for (int j = 0; j < packRectTransforms.Length; j++)
                 {
-                    if (rtfs[j].name == "Price_Sale")
+                    if (packRectTransforms[j].name == "Price_Sale")
                     {
-                        rtfs[j].GetComponent<Text>().font = MainMenuManager.instance.txtStamina.font;
-                        rtfs[j].GetComponent<Text>().fontSize = 35;
+                        packRectTransforms[j].GetComponent<Text>().font = MainMenuManager.instance.txtStamina.font;
+                        packRectTransforms[j].GetComponent<Text>().fontSize = 35;
                         int count = PlayerProfile.GetCountIapWatchVideo(7);
-                        rtfs[j].GetComponentInChildren<Text>().text = "请观看" + count + "/" + IAPControl.ADSTIMES[7] + "次广告";
+                        packRectTransforms[j].GetComponentInChildren<Text>().text = "请观看" + count + "/" + IAPControl.ADSTIMES[7] + "次广告";
                     }
                 }
             }
-            else if (m_rtfs[i].gameObject.name == "Pack7")
+            else if (rectTransforms[i].gameObject.name == "Pack7")
             {
-                RectTransform[] rtfs = m_rtfs[i].gameObject.transform.GetComponentsInChildren<RectTransform>();
-                for (int j = 0; j < rtfs.Length; j++)
+                RectTransform[] packRectTransforms = rectTransforms[i].gameObject.transform.GetComponentsInChildren<RectTransform>();
+                for (int j = 0; j < packRectTransforms.Length; j++)
                 {
-                    if (rtfs[j].name == "Price_Sale")
+                    if (packRectTransforms[j].name == "Price_Sale")
                     {
-                        rtfs[j].GetComponent<Text>().font = MainMenuManager.instance.txtStamina.font;
-                        rtfs[j].GetComponent<Text>().fontSize = 35;
+                        packRectTransforms[j].GetComponent<Text>().font = MainMenuManager.instance.txtStamina.font;
+                        packRectTransforms[j].GetComponent<Text>().fontSize = 35;
                         int count = PlayerProfile.GetCountIapWatchVideo(8);
-                        rtfs[j].GetComponentInChildren<Text>().text = "请观看" + count + "/" + IAPControl.ADSTIMES[8] + "次广告";
+                        packRectTransforms[j].GetComponentInChildren<Text>().text = "请观看" + count + "/" + IAPControl.ADSTIMES[8] + "次广告";
                     }
                 }
             }
-            else if (m_rtfs[i].gameObject.name == "Pack8")
+            else if (rectTransforms[i].gameObject.name == "Pack8")
             {
-                RectTransform[] rtfs = m_rtfs[i].gameObject.transform.GetComponentsInChildren<RectTransform>();
-                for (int j = 0; j < rtfs.Length; j++)
+                RectTransform[] packRectTransforms = rectTransforms[i].gameObject.transform.GetComponentsInChildren<RectTransform>();
+                for (int j = 0; j < packRectTransforms.Length; j++)
                 {
-                    if (rtfs[j].name == "Price_Sale")
+                    if (packRectTransforms[j].name == "Price_Sale")
                     {
-                        rtfs[j].GetComponent<Text>().font = MainMenuManager.instance.txtStamina.font;
-                        rtfs[j].GetComponent<Text>().fontSize = 35;
+                        packRectTransforms[j].GetComponent<Text>().font = MainMenuManager.instance.txtStamina.font;
+                        packRectTransforms[j].GetComponent<Text>().fontSize = 35;
                         int count = PlayerProfile.GetCountIapWatchVideo(9);
-                        rtfs[j].GetComponentInChildren<Text>().text = "请观看" + count + "/" + IAPControl.ADSTIMES[9] + "次广告";
+                        packRectTransforms[j].GetComponentInChildren<Text>().text = "请观看" + count + "/" + IAPControl.ADSTIMES[9] + "次广告";
                     }
                 }
             }
-            else if (m_rtfs[i].gameObject.name == "Pack9")
+            else if (rectTransforms[i].gameObject.name == "Pack9")
             {
-                RectTransform[] rtfs = m_rtfs[i].gameObject.transform.GetComponentsInChildren<RectTransform>();
-                for (int j = 0; j < rtfs.Length; j++)
+                RectTransform[] packRectTransforms = rectTransforms[i].gameObject.transform.GetComponentsInChildren<RectTransform>();
+                for (int j = 0; j < packRectTransforms.Length; j++)
                 {
-                    if (rtfs[j].name == "Price_Sale")
+                    if (packRectTransforms[j].name == "Price_Sale")
                     {
-                        rtfs[j].GetComponent<Text>().font = MainMenuManager.instance.txtStamina.font;
-                        rtfs[j].GetComponent<Text>().fontSize = 35;
+                        packRectTransforms[j].GetComponent<Text>().font = MainMenuManager.instance.txtStamina.font;
+                        packRectTransforms[j].GetComponent<Text>().fontSize = 35;
                         int count = PlayerProfile.GetCountIapWatchVideo(10);
-                        rtfs[j].GetComponentInChildren<Text>().text = "请观看" + count + "/" + IAPControl.ADSTIMES[10] + "次广告";
+                        packRectTransforms[j].GetComponentInChildren<Text>().text = "请观看" + count + "/" + IAPControl.ADSTIMES[10] + "次广告";
                     }
                 }
             }

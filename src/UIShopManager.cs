@@ -96,15 +96,15 @@ public class UIShopManager : MonoBehaviour
             uiBack.GetComponent<RectTransform>().anchoredPosition = new Vector3(120, -75, 0);
             uiMain.localScale = new Vector3(0.93f, 0.88f, 1);
 
-            RectTransform rect1 = uiMain.GetComponent<RectTransform>();
-            rect1.localPosition = new Vector3(0, -75, 0);
-            rect1.sizeDelta = new Vector2(2070, rect1.sizeDelta.y);
+            RectTransform mainRect = uiMain.GetComponent<RectTransform>();
+            mainRect.localPosition = new Vector3(0, -75, 0);
+            mainRect.sizeDelta = new Vector2(2070, mainRect.sizeDelta.y);
 
             for (int i = 0; i < listPacks.Length; i++)
             {
-                RectTransform rect2 = listPacks[i].GetComponent<RectTransform>();
+                RectTransform packRect = listPacks[i].GetComponent<RectTransform>();
 
-                rect2.sizeDelta = new Vector2(2050, rect2.sizeDelta.y);
+                packRect.sizeDelta = new Vector2(2050, packRect.sizeDelta.y);
             }
         }
     }
@@ -828,120 +828,120 @@ public class UIShopManager : MonoBehaviour
     /// Replaces English keywords in every Text under the given object. Each replacement works on
     /// the output of the one before, so the order matters wherever keywords overlap.
     /// </summary>
-    void ChangeUI(GameObject Object)
+    void ChangeUI(GameObject packList)
     {
-        RectTransform[] uiContraints = Object.gameObject.transform.GetComponentsInChildren<RectTransform>();
+        RectTransform[] rectTransforms = packList.gameObject.transform.GetComponentsInChildren<RectTransform>();
 
-        for (int i = 0; i < uiContraints.Length; i++)
+        for (int i = 0; i < rectTransforms.Length; i++)
         {
-            if (uiContraints[i].gameObject.name == "Price_Sale")
+            if (rectTransforms[i].gameObject.name == "Price_Sale")
             {
-                uiContraints[i].gameObject.SetActive(true);
+                rectTransforms[i].gameObject.SetActive(true);
             }
-            else if (uiContraints[i].gameObject.name == "Cross")
+            else if (rectTransforms[i].gameObject.name == "Cross")
             {
-                uiContraints[i].gameObject.SetActive(false);
+                rectTransforms[i].gameObject.SetActive(false);
             }
-            else if (uiContraints[i].gameObject.name == "icon_sale")
+            else if (rectTransforms[i].gameObject.name == "icon_sale")
             {
-                uiContraints[i].gameObject.SetActive(false);
+                rectTransforms[i].gameObject.SetActive(false);
             }
 
-            if (uiContraints[i].GetComponent<Text>() != null)
+            if (rectTransforms[i].GetComponent<Text>() != null)
             {
-                if (uiContraints[i].GetComponent<Text>().text.Contains("COINS"))
+                if (rectTransforms[i].GetComponent<Text>().text.Contains("COINS"))
                 {
-                    uiContraints[i].GetComponent<Text>().text = uiContraints[i].GetComponent<Text>().text.Replace("COINS", "金币");
+                    rectTransforms[i].GetComponent<Text>().text = rectTransforms[i].GetComponent<Text>().text.Replace("COINS", "金币");
                 }
-                if (uiContraints[i].GetComponent<Text>().text.Contains("GEMS"))
+                if (rectTransforms[i].GetComponent<Text>().text.Contains("GEMS"))
                 {
-                    uiContraints[i].GetComponent<Text>().text = uiContraints[i].GetComponent<Text>().text.Replace("GEMS", "钻石");
+                    rectTransforms[i].GetComponent<Text>().text = rectTransforms[i].GetComponent<Text>().text.Replace("GEMS", "钻石");
                 }
-                if (uiContraints[i].GetComponent<Text>().text.Contains("PACK"))
+                if (rectTransforms[i].GetComponent<Text>().text.Contains("PACK"))
                 {
-                    uiContraints[i].GetComponent<Text>().text = uiContraints[i].GetComponent<Text>().text.Replace("PACK", "礼包");
+                    rectTransforms[i].GetComponent<Text>().text = rectTransforms[i].GetComponent<Text>().text.Replace("PACK", "礼包");
                 }
-                if (uiContraints[i].GetComponent<Text>().text.Contains("COMBO"))
+                if (rectTransforms[i].GetComponent<Text>().text.Contains("COMBO"))
                 {
-                    uiContraints[i].GetComponent<Text>().text = uiContraints[i].GetComponent<Text>().text.Replace("COMBO", "组合");
+                    rectTransforms[i].GetComponent<Text>().text = rectTransforms[i].GetComponent<Text>().text.Replace("COMBO", "组合");
                 }
-                if (uiContraints[i].GetComponent<Text>().text.Contains("STAMINA"))
+                if (rectTransforms[i].GetComponent<Text>().text.Contains("STAMINA"))
                 {
-                    uiContraints[i].GetComponent<Text>().text = uiContraints[i].GetComponent<Text>().text.Replace("STAMINA", "体力");
+                    rectTransforms[i].GetComponent<Text>().text = rectTransforms[i].GetComponent<Text>().text.Replace("STAMINA", "体力");
                 }
-                if (uiContraints[i].GetComponent<Text>().text.Contains("FREE"))
+                if (rectTransforms[i].GetComponent<Text>().text.Contains("FREE"))
                 {
-                    uiContraints[i].GetComponent<Text>().text = uiContraints[i].GetComponent<Text>().text.Replace("FREE", "免费");
+                    rectTransforms[i].GetComponent<Text>().text = rectTransforms[i].GetComponent<Text>().text.Replace("FREE", "免费");
                 }
-                if (uiContraints[i].GetComponent<Text>().text.Contains("BONUS"))
+                if (rectTransforms[i].GetComponent<Text>().text.Contains("BONUS"))
                 {
-                    uiContraints[i].GetComponent<Text>().text = uiContraints[i].GetComponent<Text>().text.Replace("BONUS", "奖金");
+                    rectTransforms[i].GetComponent<Text>().text = rectTransforms[i].GetComponent<Text>().text.Replace("BONUS", "奖金");
                 }
-                if (uiContraints[i].GetComponent<Text>().text.Contains("STARS"))
+                if (rectTransforms[i].GetComponent<Text>().text.Contains("STARS"))
                 {
-                    uiContraints[i].GetComponent<Text>().text = uiContraints[i].GetComponent<Text>().text.Replace("STARS", "星星");
+                    rectTransforms[i].GetComponent<Text>().text = rectTransforms[i].GetComponent<Text>().text.Replace("STARS", "星星");
                 }
-                if (uiContraints[i].GetComponent<Text>().text.Contains("LEVEL"))
+                if (rectTransforms[i].GetComponent<Text>().text.Contains("LEVEL"))
                 {
-                    uiContraints[i].GetComponent<Text>().text = uiContraints[i].GetComponent<Text>().text.Replace("LEVEL", "级");
+                    rectTransforms[i].GetComponent<Text>().text = rectTransforms[i].GetComponent<Text>().text.Replace("LEVEL", "级");
                 }
-                if (uiContraints[i].GetComponent<Text>().text.Contains("OPTIONS"))
+                if (rectTransforms[i].GetComponent<Text>().text.Contains("OPTIONS"))
                 {
-                    uiContraints[i].GetComponent<Text>().text = uiContraints[i].GetComponent<Text>().text.Replace("OPTIONS", "特性");
+                    rectTransforms[i].GetComponent<Text>().text = rectTransforms[i].GetComponent<Text>().text.Replace("OPTIONS", "特性");
                 }
-                if (uiContraints[i].GetComponent<Text>().text.Contains("CHEST"))
+                if (rectTransforms[i].GetComponent<Text>().text.Contains("CHEST"))
                 {
-                    uiContraints[i].GetComponent<Text>().text = uiContraints[i].GetComponent<Text>().text.Replace("CHEST", "宝箱");
+                    rectTransforms[i].GetComponent<Text>().text = rectTransforms[i].GetComponent<Text>().text.Replace("CHEST", "宝箱");
                 }
-                if (uiContraints[i].GetComponent<Text>().text.Contains("NORMAL"))
+                if (rectTransforms[i].GetComponent<Text>().text.Contains("NORMAL"))
                 {
-                    uiContraints[i].GetComponent<Text>().text = uiContraints[i].GetComponent<Text>().text.Replace("NORMAL", "普通");
+                    rectTransforms[i].GetComponent<Text>().text = rectTransforms[i].GetComponent<Text>().text.Replace("NORMAL", "普通");
                 }
-                if (uiContraints[i].GetComponent<Text>().text.Contains("RANDOM"))
+                if (rectTransforms[i].GetComponent<Text>().text.Contains("RANDOM"))
                 {
-                    uiContraints[i].GetComponent<Text>().text = uiContraints[i].GetComponent<Text>().text.Replace("RANDOM", "随机");
+                    rectTransforms[i].GetComponent<Text>().text = rectTransforms[i].GetComponent<Text>().text.Replace("RANDOM", "随机");
                 }
-                if (uiContraints[i].GetComponent<Text>().text.Contains("EPIC"))
+                if (rectTransforms[i].GetComponent<Text>().text.Contains("EPIC"))
                 {
-                    uiContraints[i].GetComponent<Text>().text = uiContraints[i].GetComponent<Text>().text.Replace("EPIC", "史诗");
+                    rectTransforms[i].GetComponent<Text>().text = rectTransforms[i].GetComponent<Text>().text.Replace("EPIC", "史诗");
                 }
-                if (uiContraints[i].GetComponent<Text>().text.Contains("WEAPON"))
+                if (rectTransforms[i].GetComponent<Text>().text.Contains("WEAPON"))
                 {
-                    uiContraints[i].GetComponent<Text>().text = uiContraints[i].GetComponent<Text>().text.Replace("WEAPON", "宝剑");
+                    rectTransforms[i].GetComponent<Text>().text = rectTransforms[i].GetComponent<Text>().text.Replace("WEAPON", "宝剑");
                 }
-                if (uiContraints[i].GetComponent<Text>().text.Contains("ARMOR"))
+                if (rectTransforms[i].GetComponent<Text>().text.Contains("ARMOR"))
                 {
-                    uiContraints[i].GetComponent<Text>().text = uiContraints[i].GetComponent<Text>().text.Replace("ARMOR", "盔甲");
+                    rectTransforms[i].GetComponent<Text>().text = rectTransforms[i].GetComponent<Text>().text.Replace("ARMOR", "盔甲");
                 }
-                if (uiContraints[i].GetComponent<Text>().text.Contains("ACCESSORY"))
+                if (rectTransforms[i].GetComponent<Text>().text.Contains("ACCESSORY"))
                 {
-                    uiContraints[i].GetComponent<Text>().text = uiContraints[i].GetComponent<Text>().text.Replace("ACCESSORY", "辅助");
+                    rectTransforms[i].GetComponent<Text>().text = rectTransforms[i].GetComponent<Text>().text.Replace("ACCESSORY", "辅助");
                 }
-                if (uiContraints[i].GetComponent<Text>().text.Contains("DEVIL"))
+                if (rectTransforms[i].GetComponent<Text>().text.Contains("DEVIL"))
                 {
-                    uiContraints[i].GetComponent<Text>().text = uiContraints[i].GetComponent<Text>().text.Replace("DEVIL", "魔王");
+                    rectTransforms[i].GetComponent<Text>().text = rectTransforms[i].GetComponent<Text>().text.Replace("DEVIL", "魔王");
                 }
                 // "SET" matches inside any longer word that contains it, so its position relative
                 // to the other keywords affects the result.
-                if (uiContraints[i].GetComponent<Text>().text.Contains("SET"))
+                if (rectTransforms[i].GetComponent<Text>().text.Contains("SET"))
                 {
-                    uiContraints[i].GetComponent<Text>().text = uiContraints[i].GetComponent<Text>().text.Replace("SET", "套装");
+                    rectTransforms[i].GetComponent<Text>().text = rectTransforms[i].GetComponent<Text>().text.Replace("SET", "套装");
                 }
-                if (uiContraints[i].GetComponent<Text>().text.Contains("BLADE"))
+                if (rectTransforms[i].GetComponent<Text>().text.Contains("BLADE"))
                 {
-                    uiContraints[i].GetComponent<Text>().text = uiContraints[i].GetComponent<Text>().text.Replace("BLADE", "大刀");
+                    rectTransforms[i].GetComponent<Text>().text = rectTransforms[i].GetComponent<Text>().text.Replace("BLADE", "大刀");
                 }
-                if (uiContraints[i].GetComponent<Text>().text.Contains("RING"))
+                if (rectTransforms[i].GetComponent<Text>().text.Contains("RING"))
                 {
-                    uiContraints[i].GetComponent<Text>().text = uiContraints[i].GetComponent<Text>().text.Replace("RING", "指环");
+                    rectTransforms[i].GetComponent<Text>().text = rectTransforms[i].GetComponent<Text>().text.Replace("RING", "指环");
                 }
-                if (uiContraints[i].GetComponent<Text>().text.Contains("PENDANT"))
+                if (rectTransforms[i].GetComponent<Text>().text.Contains("PENDANT"))
                 {
-                    uiContraints[i].GetComponent<Text>().text = uiContraints[i].GetComponent<Text>().text.Replace("PENDANT", "垂饰");
+                    rectTransforms[i].GetComponent<Text>().text = rectTransforms[i].GetComponent<Text>().text.Replace("PENDANT", "垂饰");
                 }
-                if (uiContraints[i].GetComponent<Text>().text.Contains("WATCH 10 VIDEOS TO OPEN"))
+                if (rectTransforms[i].GetComponent<Text>().text.Contains("WATCH 10 VIDEOS TO OPEN"))
                 {
-                    uiContraints[i].GetComponent<Text>().text = uiContraints[i].GetComponent<Text>().text.Replace("WATCH 10 VIDEOS TO OPEN", "观看10次广告打开");
+                    rectTransforms[i].GetComponent<Text>().text = rectTransforms[i].GetComponent<Text>().text.Replace("WATCH 10 VIDEOS TO OPEN", "观看10次广告打开");
                 }
             }
         }
@@ -986,21 +986,21 @@ public class UIShopManager : MonoBehaviour
     }
     void ChangeUI1()
     {
-        RectTransform[] uiContraints = popUp_fullSlot.gameObject.transform.GetComponentsInChildren<RectTransform>(true);
+        RectTransform[] rectTransforms = popUp_fullSlot.gameObject.transform.GetComponentsInChildren<RectTransform>(true);
 
-        for (int i = 0; i < uiContraints.Length; i++)
+        for (int i = 0; i < rectTransforms.Length; i++)
         {
 
 
-            if (uiContraints[i].GetComponent<Text>() != null)
+            if (rectTransforms[i].GetComponent<Text>() != null)
             {
-                if (uiContraints[i].GetComponent<Text>().text.Contains("WARNING"))
+                if (rectTransforms[i].GetComponent<Text>().text.Contains("WARNING"))
                 {
-                    uiContraints[i].GetComponent<Text>().text = uiContraints[i].GetComponent<Text>().text.Replace("WARNING", "警告");
+                    rectTransforms[i].GetComponent<Text>().text = rectTransforms[i].GetComponent<Text>().text.Replace("WARNING", "警告");
                 }
-                if (uiContraints[i].GetComponent<Text>().text.Contains("YOUR INVENTORY IS FULL! YOUR ITEMS WILL BE DESTROYED IF YOU DON'T HAVE AVAILABLE SLOT"))
+                if (rectTransforms[i].GetComponent<Text>().text.Contains("YOUR INVENTORY IS FULL! YOUR ITEMS WILL BE DESTROYED IF YOU DON'T HAVE AVAILABLE SLOT"))
                 {
-                    uiContraints[i].GetComponent<Text>().text = uiContraints[i].GetComponent<Text>().text.Replace("YOUR INVENTORY IS FULL! YOUR ITEMS WILL BE DESTROYED IF YOU DON'T HAVE AVAILABLE SLOT", "你的背包已满！你可以将不用装备出售或销毁");
+                    rectTransforms[i].GetComponent<Text>().text = rectTransforms[i].GetComponent<Text>().text.Replace("YOUR INVENTORY IS FULL! YOUR ITEMS WILL BE DESTROYED IF YOU DON'T HAVE AVAILABLE SLOT", "你的背包已满！你可以将不用装备出售或销毁");
                 }
             }
         }
@@ -1008,19 +1008,19 @@ public class UIShopManager : MonoBehaviour
 
     void ChangeUI2()
     {
-        RectTransform[] uiContraints = popUpConfirmBuy.gameObject.transform.GetComponentsInChildren<RectTransform>();
+        RectTransform[] rectTransforms = popUpConfirmBuy.gameObject.transform.GetComponentsInChildren<RectTransform>();
 
-        for (int i = 0; i < uiContraints.Length; i++)
+        for (int i = 0; i < rectTransforms.Length; i++)
         {
-            if (uiContraints[i].GetComponent<Text>() != null)
+            if (rectTransforms[i].GetComponent<Text>() != null)
             {
-                if (uiContraints[i].GetComponent<Text>().text.Contains("CONFIRM"))
+                if (rectTransforms[i].GetComponent<Text>().text.Contains("CONFIRM"))
                 {
-                    uiContraints[i].GetComponent<Text>().text = uiContraints[i].GetComponent<Text>().text.Replace("CONFIRM", "确认");
+                    rectTransforms[i].GetComponent<Text>().text = rectTransforms[i].GetComponent<Text>().text.Replace("CONFIRM", "确认");
                 }
-                if (uiContraints[i].GetComponent<Text>().text.Contains("ARE YOU SURE TO OPEN THIS CHEST"))
+                if (rectTransforms[i].GetComponent<Text>().text.Contains("ARE YOU SURE TO OPEN THIS CHEST"))
                 {
-                    uiContraints[i].GetComponent<Text>().text = uiContraints[i].GetComponent<Text>().text.Replace("ARE YOU SURE TO OPEN THIS CHEST", "你确定要打开这个箱子吗");
+                    rectTransforms[i].GetComponent<Text>().text = rectTransforms[i].GetComponent<Text>().text.Replace("ARE YOU SURE TO OPEN THIS CHEST", "你确定要打开这个箱子吗");
                 }
             }
         }
@@ -1040,100 +1040,100 @@ public class UIShopManager : MonoBehaviour
     /// Objects with a Text get keyword replacement. Objects without a Text are matched by name to
     /// show their watched-video progress.
     /// </summary>
-    void ChangePrice1(GameObject Object)
+    void ChangePrice1(GameObject packList)
     {
-        RectTransform[] uiContraints = Object.gameObject.transform.GetComponentsInChildren<RectTransform>();
-        for (int i = 0; i < uiContraints.Length; i++)
+        RectTransform[] rectTransforms = packList.gameObject.transform.GetComponentsInChildren<RectTransform>();
+        for (int i = 0; i < rectTransforms.Length; i++)
         {
-            if (uiContraints[i].GetComponent<Text>() != null)
+            if (rectTransforms[i].GetComponent<Text>() != null)
             {
                 // "GEMS" must be replaced before "GEM"; otherwise "GEMS" would turn into the
                 // translation followed by a leftover "S".
-                if (uiContraints[i].GetComponent<Text>().text.Contains("GEMS"))
+                if (rectTransforms[i].GetComponent<Text>().text.Contains("GEMS"))
                 {
-                    uiContraints[i].GetComponent<Text>().text = uiContraints[i].GetComponent<Text>().text.Replace("GEMS", "钻石");
+                    rectTransforms[i].GetComponent<Text>().text = rectTransforms[i].GetComponent<Text>().text.Replace("GEMS", "钻石");
                 }
-                if (uiContraints[i].GetComponent<Text>().text.Contains("GEM"))
+                if (rectTransforms[i].GetComponent<Text>().text.Contains("GEM"))
                 {
-                    uiContraints[i].GetComponent<Text>().text = uiContraints[i].GetComponent<Text>().text.Replace("GEM", "钻石");
+                    rectTransforms[i].GetComponent<Text>().text = rectTransforms[i].GetComponent<Text>().text.Replace("GEM", "钻石");
                 }
-                if (uiContraints[i].GetComponent<Text>().text.Contains("PACK"))
+                if (rectTransforms[i].GetComponent<Text>().text.Contains("PACK"))
                 {
-                    uiContraints[i].GetComponent<Text>().text = uiContraints[i].GetComponent<Text>().text.Replace("PACK", "礼包");
+                    rectTransforms[i].GetComponent<Text>().text = rectTransforms[i].GetComponent<Text>().text.Replace("PACK", "礼包");
                 }
             }
             else
             {
-                if (uiContraints[i].gameObject.name == "Pack1")
+                if (rectTransforms[i].gameObject.name == "Pack1")
                 {
-                    RectTransform[] uiContraints1 = uiContraints[i].gameObject.transform.GetComponentsInChildren<RectTransform>();
-                    for (int j = 0; j < uiContraints1.Length; j++)
+                    RectTransform[] packRectTransforms = rectTransforms[i].gameObject.transform.GetComponentsInChildren<RectTransform>();
+                    for (int j = 0; j < packRectTransforms.Length; j++)
                     {
-                        if (uiContraints1[j].name == "Price")
+                        if (packRectTransforms[j].name == "Price")
                         {
-                            uiContraints1[j].GetComponent<Text>().font = MainMenuManager.instance.txtStamina.font;
-                            uiContraints1[j].GetComponent<Text>().fontSize = 32;
+                            packRectTransforms[j].GetComponent<Text>().font = MainMenuManager.instance.txtStamina.font;
+                            packRectTransforms[j].GetComponent<Text>().fontSize = 32;
                             // Pack1 to Pack3 (2) read ad counters 0 to 4 with the matching
                             // IAPControl.ADSTIMES entries, so the name and index pairs must stay
                             // aligned.
-                            int num = PlayerProfile.GetCountIapWatchVideo(0);
-                            uiContraints1[j].GetComponentInChildren<Text>().text = "看" + num + "/" + IAPControl.ADSTIMES[0] + "次广告";
+                            int count = PlayerProfile.GetCountIapWatchVideo(0);
+                            packRectTransforms[j].GetComponentInChildren<Text>().text = "看" + count + "/" + IAPControl.ADSTIMES[0] + "次广告";
                         }
                     }
                 }
-                else if (uiContraints[i].gameObject.name == "Pack2")
+                else if (rectTransforms[i].gameObject.name == "Pack2")
                 {
-                    RectTransform[] uiContraints1 = uiContraints[i].gameObject.transform.GetComponentsInChildren<RectTransform>();
-                    for (int j = 0; j < uiContraints1.Length; j++)
+                    RectTransform[] packRectTransforms = rectTransforms[i].gameObject.transform.GetComponentsInChildren<RectTransform>();
+                    for (int j = 0; j < packRectTransforms.Length; j++)
                     {
-                        if (uiContraints1[j].name == "Price")
+                        if (packRectTransforms[j].name == "Price")
                         {
-                            uiContraints1[j].GetComponent<Text>().font = MainMenuManager.instance.txtStamina.font;
-                            uiContraints1[j].GetComponent<Text>().fontSize = 32;
-                            int num = PlayerProfile.GetCountIapWatchVideo(1);
-                            uiContraints1[j].GetComponentInChildren<Text>().text = "看" + num + "/" + IAPControl.ADSTIMES[1] + "次广告";
+                            packRectTransforms[j].GetComponent<Text>().font = MainMenuManager.instance.txtStamina.font;
+                            packRectTransforms[j].GetComponent<Text>().fontSize = 32;
+                            int count = PlayerProfile.GetCountIapWatchVideo(1);
+                            packRectTransforms[j].GetComponentInChildren<Text>().text = "看" + count + "/" + IAPControl.ADSTIMES[1] + "次广告";
                         }
                     }
                 }
-                else if (uiContraints[i].gameObject.name == "Pack3")
+                else if (rectTransforms[i].gameObject.name == "Pack3")
                 {
-                    RectTransform[] uiContraints1 = uiContraints[i].gameObject.transform.GetComponentsInChildren<RectTransform>();
-                    for (int j = 0; j < uiContraints1.Length; j++)
+                    RectTransform[] packRectTransforms = rectTransforms[i].gameObject.transform.GetComponentsInChildren<RectTransform>();
+                    for (int j = 0; j < packRectTransforms.Length; j++)
                     {
-                        if (uiContraints1[j].name == "Price")
+                        if (packRectTransforms[j].name == "Price")
                         {
-                            uiContraints1[j].GetComponent<Text>().font = MainMenuManager.instance.txtStamina.font;
-                            uiContraints1[j].GetComponent<Text>().fontSize = 32;
-                            int num = PlayerProfile.GetCountIapWatchVideo(2);
-                            uiContraints1[j].GetComponentInChildren<Text>().text = "看" + num + "/" + IAPControl.ADSTIMES[2] + "次广告";
+                            packRectTransforms[j].GetComponent<Text>().font = MainMenuManager.instance.txtStamina.font;
+                            packRectTransforms[j].GetComponent<Text>().fontSize = 32;
+                            int count = PlayerProfile.GetCountIapWatchVideo(2);
+                            packRectTransforms[j].GetComponentInChildren<Text>().text = "看" + count + "/" + IAPControl.ADSTIMES[2] + "次广告";
                         }
                     }
                 }
-                else if (uiContraints[i].gameObject.name == "Pack3 (1)")
+                else if (rectTransforms[i].gameObject.name == "Pack3 (1)")
                 {
-                    RectTransform[] uiContraints1 = uiContraints[i].gameObject.transform.GetComponentsInChildren<RectTransform>();
-                    for (int j = 0; j < uiContraints1.Length; j++)
+                    RectTransform[] packRectTransforms = rectTransforms[i].gameObject.transform.GetComponentsInChildren<RectTransform>();
+                    for (int j = 0; j < packRectTransforms.Length; j++)
                     {
-                        if (uiContraints1[j].name == "Price")
+                        if (packRectTransforms[j].name == "Price")
                         {
-                            uiContraints1[j].GetComponent<Text>().font = MainMenuManager.instance.txtStamina.font;
-                            uiContraints1[j].GetComponent<Text>().fontSize = 32;
-                            int num = PlayerProfile.GetCountIapWatchVideo(3);
-                            uiContraints1[j].GetComponentInChildren<Text>().text = "看" + num + "/" + IAPControl.ADSTIMES[3] + "次广告";
+                            packRectTransforms[j].GetComponent<Text>().font = MainMenuManager.instance.txtStamina.font;
+                            packRectTransforms[j].GetComponent<Text>().fontSize = 32;
+                            int count = PlayerProfile.GetCountIapWatchVideo(3);
+                            packRectTransforms[j].GetComponentInChildren<Text>().text = "看" + count + "/" + IAPControl.ADSTIMES[3] + "次广告";
                         }
                     }
                 }
-                else if (uiContraints[i].gameObject.name == "Pack3 (2)")
+                else if (rectTransforms[i].gameObject.name == "Pack3 (2)")
                 {
-                    RectTransform[] uiContraints1 = uiContraints[i].gameObject.transform.GetComponentsInChildren<RectTransform>();
-                    for (int j = 0; j < uiContraints1.Length; j++)
+                    RectTransform[] packRectTransforms = rectTransforms[i].gameObject.transform.GetComponentsInChildren<RectTransform>();
+                    for (int j = 0; j < packRectTransforms.Length; j++)
                     {
-                        if (uiContraints1[j].name == "Price")
+                        if (packRectTransforms[j].name == "Price")
                         {
-                            uiContraints1[j].GetComponent<Text>().font = MainMenuManager.instance.txtStamina.font;
-                            uiContraints1[j].GetComponent<Text>().fontSize = 32;
-                            int num = PlayerProfile.GetCountIapWatchVideo(4);
-                            uiContraints1[j].GetComponentInChildren<Text>().text = "看" + num + "/" + IAPControl.ADSTIMES[4] + "次广告";
+                            packRectTransforms[j].GetComponent<Text>().font = MainMenuManager.instance.txtStamina.font;
+                            packRectTransforms[j].GetComponent<Text>().fontSize = 32;
+                            int count = PlayerProfile.GetCountIapWatchVideo(4);
+                            packRectTransforms[j].GetComponentInChildren<Text>().text = "看" + count + "/" + IAPControl.ADSTIMES[4] + "次广告";
                         }
                     }
                 }
