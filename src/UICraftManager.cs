@@ -1119,14 +1119,14 @@ public class UICraftManager : MonoBehaviour {
     /// ones.
     /// </summary>
     private void ChangeUI (GameObject obj) {
-        RectTransform[] tag = obj.gameObject.transform.parent.gameObject.transform.GetComponentsInChildren<RectTransform>();
-        for (int i = 0; i < tag.Length; i++) {
-            if (tag[i].GetComponent<Text>() != null) {    
-                if (tag[i].GetComponent<Text>().text.Contains("SUCCESS RATE")) {
-                    tag[i].GetComponent<Text>().text = tag[i].GetComponent<Text>().text.Replace("SUCCESS RATE", "成功率");
+        RectTransform[] rectTransforms = obj.gameObject.transform.parent.gameObject.transform.GetComponentsInChildren<RectTransform>();
+        for (int i = 0; i < rectTransforms.Length; i++) {
+            if (rectTransforms[i].GetComponent<Text>() != null) {    
+                if (rectTransforms[i].GetComponent<Text>().text.Contains("SUCCESS RATE")) {
+                    rectTransforms[i].GetComponent<Text>().text = rectTransforms[i].GetComponent<Text>().text.Replace("SUCCESS RATE", "成功率");
                 }
-                if (tag[i].GetComponent<Text>().text.Contains("MAX LV")) {
-                    tag[i].GetComponent<Text>().text = tag[i].GetComponent<Text>().text.Replace("MAX LV", "最高等级");
+                if (rectTransforms[i].GetComponent<Text>().text.Contains("MAX LV")) {
+                    rectTransforms[i].GetComponent<Text>().text = rectTransforms[i].GetComponent<Text>().text.Replace("MAX LV", "最高等级");
                 }
             }
         }
@@ -1239,92 +1239,92 @@ public class UICraftManager : MonoBehaviour {
     /// Changes the item's own name for good. A second call finds no English name left and does
     /// nothing.
     /// </summary>
-    void ModifyData(BaseItem baseItems)
+    void ModifyData(BaseItem item)
     {
-        if (baseItems.name.Contains("Wuju Sword"))
+        if (item.name.Contains("Wuju Sword"))
         {
-            baseItems.name = baseItems.name.Replace("Wuju Sword", "闪光宝剑");
+            item.name = item.name.Replace("Wuju Sword", "闪光宝剑");
         } 
-        if (baseItems.name.Contains("Wuju Armor"))
+        if (item.name.Contains("Wuju Armor"))
         {
-            baseItems.name = baseItems.name.Replace("Wuju Armor", "闪光盔甲");
+            item.name = item.name.Replace("Wuju Armor", "闪光盔甲");
         }
-        if (baseItems.name.Contains("Wuju Ring"))
+        if (item.name.Contains("Wuju Ring"))
         {
-            baseItems.name = baseItems.name.Replace("Wuju Ring", "闪光指环");
+            item.name = item.name.Replace("Wuju Ring", "闪光指环");
         }
-        if (baseItems.name.Contains("Wuju Pendant"))
+        if (item.name.Contains("Wuju Pendant"))
         {
-            baseItems.name = baseItems.name.Replace("Wuju Pendant", "闪光垂饰");
+            item.name = item.name.Replace("Wuju Pendant", "闪光垂饰");
         }
-        if (baseItems.name.Contains("Devil Blade"))
+        if (item.name.Contains("Devil Blade"))
         {
-            baseItems.name = baseItems.name.Replace("Devil Blade", "魔王大刀");
+            item.name = item.name.Replace("Devil Blade", "魔王大刀");
 
         }
-        if (baseItems.name.Contains("Devil Armor"))
+        if (item.name.Contains("Devil Armor"))
         {
-            baseItems.name = baseItems.name.Replace("Devil Armor", "魔王盔甲");
+            item.name = item.name.Replace("Devil Armor", "魔王盔甲");
 
         }
-        if (baseItems.name.Contains("Devil Ring"))
+        if (item.name.Contains("Devil Ring"))
         {
-            baseItems.name = baseItems.name.Replace("Devil Ring", "魔王指环");
+            item.name = item.name.Replace("Devil Ring", "魔王指环");
 
         }
-        if (baseItems.name.Contains("Devil Pendant"))
+        if (item.name.Contains("Devil Pendant"))
         {
-            baseItems.name = baseItems.name.Replace("Devil Pendant", "魔王垂饰");
+            item.name = item.name.Replace("Devil Pendant", "魔王垂饰");
 
         }
-        if (baseItems.name.Contains("Golden Pendant"))
+        if (item.name.Contains("Golden Pendant"))
         {
-            baseItems.name = baseItems.name.Replace("Golden Pendant", "黄金垂饰");
+            item.name = item.name.Replace("Golden Pendant", "黄金垂饰");
 
         }
-        if (baseItems.name.Contains("Golden Armor"))
+        if (item.name.Contains("Golden Armor"))
         {
-            baseItems.name = baseItems.name.Replace("Golden Armor", "黄金盔甲");
+            item.name = item.name.Replace("Golden Armor", "黄金盔甲");
 
         }
-        if (baseItems.name.Contains("Golden Ring"))
+        if (item.name.Contains("Golden Ring"))
         {
-            baseItems.name = baseItems.name.Replace("Golden Ring", "黄金指环");
+            item.name = item.name.Replace("Golden Ring", "黄金指环");
 
         }
-        if (baseItems.name.Contains("Golden Slayer"))
+        if (item.name.Contains("Golden Slayer"))
         {
-            baseItems.name = baseItems.name.Replace("Golden Slayer", "黄金宝剑");
+            item.name = item.name.Replace("Golden Slayer", "黄金宝剑");
         }
 
-        if (baseItems.name.Contains("Doom Pendant"))
+        if (item.name.Contains("Doom Pendant"))
         {
-            baseItems.name = baseItems.name.Replace("Doom Pendant", "紫光垂饰");
+            item.name = item.name.Replace("Doom Pendant", "紫光垂饰");
 
         }
-        if (baseItems.name.Contains("Doom Armor"))
+        if (item.name.Contains("Doom Armor"))
         {
-            baseItems.name = baseItems.name.Replace("Doom Armor", "紫光盔甲");
+            item.name = item.name.Replace("Doom Armor", "紫光盔甲");
 
         }
-        if (baseItems.name.Contains("Doom Blade"))
+        if (item.name.Contains("Doom Blade"))
         {
-            baseItems.name = baseItems.name.Replace("Doom Blade", "紫光大刀");
+            item.name = item.name.Replace("Doom Blade", "紫光大刀");
 
         }
-        if (baseItems.name.Contains("Doom Ring"))
+        if (item.name.Contains("Doom Ring"))
         {
-            baseItems.name = baseItems.name.Replace("Doom Ring", "紫光指环");
+            item.name = item.name.Replace("Doom Ring", "紫光指环");
 
         }
 
-        if (baseItems.options != null)
+        if (item.options != null)
         {
 
-            for (int i = 0; i < baseItems.options.Count; i++)
+            for (int i = 0; i < item.options.Count; i++)
             {
 
-                Debug.Log("武器信息33333-描述 " + baseItems.options[i].value);
+                Debug.Log("武器信息33333-描述 " + item.options[i].value);
 
             }
         
@@ -1339,18 +1339,18 @@ public class UICraftManager : MonoBehaviour {
     /// </summary>
     private void ChangeUI233(GameObject obj)
     {
-        RectTransform[] tag = obj.gameObject.transform.GetComponentsInChildren<RectTransform>();
-        for (int i = 0; i < tag.Length; i++)
+        RectTransform[] rectTransforms = obj.gameObject.transform.GetComponentsInChildren<RectTransform>();
+        for (int i = 0; i < rectTransforms.Length; i++)
         {
-            if (tag[i].GetComponent<Text>() != null)
+            if (rectTransforms[i].GetComponent<Text>() != null)
             {    
-                if (tag[i].GetComponent<Text>().text.Contains("WARNING"))
+                if (rectTransforms[i].GetComponent<Text>().text.Contains("WARNING"))
                 {
-                    tag[i].GetComponent<Text>().text = tag[i].GetComponent<Text>().text.Replace("WARNING", "警告");
+                    rectTransforms[i].GetComponent<Text>().text = rectTransforms[i].GetComponent<Text>().text.Replace("WARNING", "警告");
                 }
-                if (tag[i].GetComponent<Text>().text.Contains("THE MATERIAL WILL BE LOST WHEN PERFORMING EVOLUTION"))
+                if (rectTransforms[i].GetComponent<Text>().text.Contains("THE MATERIAL WILL BE LOST WHEN PERFORMING EVOLUTION"))
                 {
-                    tag[i].GetComponent<Text>().text = tag[i].GetComponent<Text>().text.Replace("THE MATERIAL WILL BE LOST WHEN PERFORMING EVOLUTION", "强化将会消耗材料");
+                    rectTransforms[i].GetComponent<Text>().text = rectTransforms[i].GetComponent<Text>().text.Replace("THE MATERIAL WILL BE LOST WHEN PERFORMING EVOLUTION", "强化将会消耗材料");
                 }
         
         

@@ -93,20 +93,20 @@ public class UISkillManager : MonoBehaviour
         txtDesUpgrade.text = des;
         if (isSelectSkill)
         {
-            string s;
+            string info;
             // Slot 1 lists three hits, each at its own base percent plus perDmg. Slot 0 shows
             // cooldown only. Other slots show a single damage value.
             if (curSelectIndexSKill == 1)
-                s = "- 伤害: <color=#FD5439>" + (curSkill.perDmg + 110f) + "%</color> <color=#7EEE3B>(+" + 5 + "%)</color>, " +
+                info = "- 伤害: <color=#FD5439>" + (curSkill.perDmg + 110f) + "%</color> <color=#7EEE3B>(+" + 5 + "%)</color>, " +
                     "<color=#FD5439>" + (curSkill.perDmg + 120f) + "%</color> <color=#7EEE3B>(+" + 5 + "%)</color>, " +
                     "<color=#FD5439>" + (curSkill.perDmg + 150f) + "%</color> <color=#7EEE3B>(+" + 5 + "%)</color> 大斜劈" +
                     "\n- 冷却时间: <color=#38E1FF>" + Mathf.Round(curSkill.timeCoolDown * 100f) / 100f + "s</color>" + " <color=#7EEE3B>(-" + curSkill.timeDecCoolDown + "%)</color>";
             else if (curSelectIndexSKill == 0)
-                s = "- 冷却时间: <color=#38E1FF>" + Mathf.Round(curSkill.timeCoolDown * 100f) / 100f + "s</color>" + " <color=#7EEE3B>(-" + curSkill.timeDecCoolDown + "%)</color>";
+                info = "- 冷却时间: <color=#38E1FF>" + Mathf.Round(curSkill.timeCoolDown * 100f) / 100f + "s</color>" + " <color=#7EEE3B>(-" + curSkill.timeDecCoolDown + "%)</color>";
             else
-                s = "- 伤害: <color=#FD5439>" + curSkill.perDmg + "%</color> <color=#7EEE3B>(+" + 5 + " %)</color> " +
+                info = "- 伤害: <color=#FD5439>" + curSkill.perDmg + "%</color> <color=#7EEE3B>(+" + 5 + " %)</color> " +
                     "\n- 冷却时间: <color=#38E1FF>" + Mathf.Round(curSkill.timeCoolDown * 100f) / 100f + "s</color>" + " <color=#7EEE3B>(-" + curSkill.timeDecCoolDown + "%)</color>";
-            txtInforUpgrade.text = s;
+            txtInforUpgrade.text = info;
         }
         else
         {
@@ -282,16 +282,16 @@ public class UISkillManager : MonoBehaviour
         PlayerProfile.AddCoin(amount);
         MainMenuManager.instance.SetUICoin();
     }
-    void ShowEffectUpgradeIcon(GameObject pos)
+    void ShowEffectUpgradeIcon(GameObject levelIcon)
     {
         // Toggling restarts the icon effect even if it is still active from the previous upgrade.
         effectUpgradeIcon.SetActive(false);
         effectUpgradeIcon.SetActive(true);
-        Vector3 pos0 = pos.transform.position;
+        Vector3 position = levelIcon.transform.position;
 
         // Drawn slightly below the pip. Z is forced to 0.
-        effectUpgradeIcon.transform.position = new Vector3(pos0.x, pos0.y - .3f, 0);
-        StartCoroutine(ShowImgIconUpgrade(pos));
+        effectUpgradeIcon.transform.position = new Vector3(position.x, position.y - .3f, 0);
+        StartCoroutine(ShowImgIconUpgrade(levelIcon));
     }
     IEnumerator ShowImgIconUpgrade(GameObject go)
     {
