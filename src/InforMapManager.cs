@@ -129,13 +129,13 @@ public class InforMapManager : MonoBehaviour
         //chuyen list mission
         for (int i = 0; i < 3; i++)
         {
-            MissionInGame _missionTmp = detail.listMissionInGame[i];
-            Mission _mission = detail.listMission[_missionTmp.id];
+            MissionInGame _missionInGame = detail.listMissionInGame[i];
+            Mission _mission = detail.listMission[_missionInGame.id];
             // Mission id 1 is shown without its value.
-            if (_missionTmp.id != 1)
+            if (_missionInGame.id != 1)
             {
                 listTextMission[i].text =
-                    _mission.name1 + " " + _missionTmp.value + string.Empty + _mission.name2;
+                    _mission.name1 + " " + _missionInGame.value + string.Empty + _mission.name2;
             }
             else
             {
@@ -192,13 +192,13 @@ public class InforMapManager : MonoBehaviour
         if (PlayerProfile.GetStamina() >= 10)
         {
             //check số lượng item trong inventory, nếu full thì hiện thông báo
-            int slotRemain = CountItem(ItemsManager.instance.listSwords.listSwords) + CountItem(ItemsManager.instance.listArmors.listArmors) +
+            int usedSlots = CountItem(ItemsManager.instance.listSwords.listSwords) + CountItem(ItemsManager.instance.listArmors.listArmors) +
                 CountItem(ItemsManager.instance.listRings.listRings) + CountItem(ItemsManager.instance.listPendants.listPendants);
             
             // Counts items that are not selected. The warning shows once while the count is above
             // the slot limit minus 3 (for example, more than 27 items with 30 slots); after that,
             // because of the static flag, a second Fight press starts the stage anyway.
-            if(PlayerProfile.GetSlotInventory()-3 < slotRemain && !isShowFullSlotInventory)
+            if(PlayerProfile.GetSlotInventory()-3 < usedSlots && !isShowFullSlotInventory)
             {
                 ShowFullSlot(true);
                 isShowFullSlotInventory = true;
@@ -222,13 +222,13 @@ public class InforMapManager : MonoBehaviour
 
     int CountItem (List<BaseItem> list)
     {
-        int _cur = 0;
+        int _count = 0;
         for (int i = 0; i < list.Count; i++)
         {
             if (!list[i].isSelect)
-                _cur += 1;
+                _count += 1;
         }
-        return _cur;
+        return _count;
     }
 
     public void ShowFullSlot (bool check)
@@ -237,19 +237,19 @@ public class InforMapManager : MonoBehaviour
     }
 
     //Thay the tieng Anh = Tieng Trung
-    void ChangeUI (GameObject obj)
+    void ChangeUI (GameObject mapNameObject)
     {
         // Searches two levels above the map name text, so the text must sit at least two parents
         // deep.
-        RectTransform[] listTmp = obj.gameObject.transform.parent.gameObject.transform.parent.gameObject.GetComponentsInChildren<RectTransform>();
-        foreach (RectTransform imgTmp in listTmp)
+        RectTransform[] rectTransforms = mapNameObject.gameObject.transform.parent.gameObject.transform.parent.gameObject.GetComponentsInChildren<RectTransform>();
+        foreach (RectTransform rectTransform in rectTransforms)
         {
            
-            if (imgTmp.GetComponent<Text>() != null)
+            if (rectTransform.GetComponent<Text>() != null)
             {
-                if (imgTmp.GetComponent<Text>().text.Contains("MONSTER"))
+                if (rectTransform.GetComponent<Text>().text.Contains("MONSTER"))
                 {
-                    imgTmp.GetComponent<Text>().text = imgTmp.GetComponent<Text>().text.Replace
+                    rectTransform.GetComponent<Text>().text = rectTransform.GetComponent<Text>().text.Replace
                         ("MONSTER", "怪物");
                 }
            }
@@ -344,19 +344,19 @@ public class InforMapManager : MonoBehaviour
 
     void ChangeUI()
     {
-        RectTransform[] listTmp = uiFullSlot.gameObject.transform.GetComponentsInChildren<RectTransform>(true);
-        foreach (RectTransform imgTmp in listTmp)
+        RectTransform[] rectTransforms = uiFullSlot.gameObject.transform.GetComponentsInChildren<RectTransform>(true);
+        foreach (RectTransform rectTransform in rectTransforms)
         {
-            if (imgTmp.GetComponent<Text>() != null)
+            if (rectTransform.GetComponent<Text>() != null)
             {
-                if (imgTmp.GetComponent<Text>().text.Contains("WARNING"))
+                if (rectTransform.GetComponent<Text>().text.Contains("WARNING"))
                 {
-                    imgTmp.GetComponent<Text>().text = imgTmp.GetComponent<Text>().text.Replace
+                    rectTransform.GetComponent<Text>().text = rectTransform.GetComponent<Text>().text.Replace
                         ("WARNING", "警告");
                 }
-                if (imgTmp.GetComponent<Text>().text.Contains("YOUR INVENTORY IS FULL! YOUR ITEMS WILL BE DESTROYED IF YOU DON'T HAVE AVAILABLE SLOT"))
+                if (rectTransform.GetComponent<Text>().text.Contains("YOUR INVENTORY IS FULL! YOUR ITEMS WILL BE DESTROYED IF YOU DON'T HAVE AVAILABLE SLOT"))
                 {
-                    imgTmp.GetComponent<Text>().text = imgTmp.GetComponent<Text>().text.Replace
+                    rectTransform.GetComponent<Text>().text = rectTransform.GetComponent<Text>().text.Replace
                         ("YOUR INVENTORY IS FULL! YOUR ITEMS WILL BE DESTROYED IF YOU DON'T HAVE AVAILABLE SLOT", "你的背包已满！你可以将不用装备出售或销毁");
                 }
             }

@@ -131,15 +131,15 @@ public class TapToStart : MonoBehaviour
     {
         // Searches every child of the name panel, inactive ones included, for the placeholder
         // text.
-        RectTransform[] listTmp = name.gameObject.transform.GetComponentsInChildren<RectTransform>();
-        foreach (RectTransform imgTmp in listTmp)
+        RectTransform[] rectTransforms = name.gameObject.transform.GetComponentsInChildren<RectTransform>();
+        foreach (RectTransform rectTransform in rectTransforms)
         {
-            if (imgTmp.GetComponent<Text>() != null)
+            if (rectTransform.GetComponent<Text>() != null)
             {
-                if (imgTmp.gameObject.name == "Placeholder")
+                if (rectTransform.gameObject.name == "Placeholder")
                 {
-                    if (imgTmp.GetComponent<Text>().text == "ENTER YOUR NICKNAME")
-                        imgTmp.GetComponent<Text>().text = "傲天";
+                    if (rectTransform.GetComponent<Text>().text == "ENTER YOUR NICKNAME")
+                        rectTransform.GetComponent<Text>().text = "傲天";
                 }
             }
         }

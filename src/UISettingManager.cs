@@ -113,15 +113,15 @@ public class UISettingManager : MonoBehaviour {
 
   private void ChangeUI () {
     // Searches from the music slider's grandparent, so it depends on that hierarchy depth.
-    RectTransform[] anchors = music.gameObject.transform.parent.gameObject.transform.parent.gameObject.GetComponentsInChildren<RectTransform> ();
-    for (int i = 0; i < anchors.Length; i++) {
-      if (anchors[i].GetComponent<Text> () != null) {
-        if (anchors[i].gameObject.name == "Text_Setting") {
-          anchors[i].GetComponent<Text> ().text = "游戏设置";
+    RectTransform[] rectTransforms = music.gameObject.transform.parent.gameObject.transform.parent.gameObject.GetComponentsInChildren<RectTransform> ();
+    for (int i = 0; i < rectTransforms.Length; i++) {
+      if (rectTransforms[i].GetComponent<Text> () != null) {
+        if (rectTransforms[i].gameObject.name == "Text_Setting") {
+          rectTransforms[i].GetComponent<Text> ().text = "游戏设置";
         }
       } else {
-        if (anchors[i].gameObject.name == "Rate") {
-          anchors[i].gameObject.SetActive (false);
+        if (rectTransforms[i].gameObject.name == "Rate") {
+          rectTransforms[i].gameObject.SetActive (false);
         }
       }
     }
