@@ -136,10 +136,10 @@ public static class GameAssets
                 for (int star = 1; star <= 5; star++)
                 {
                     string avatar = itemTypes[type] + "_" + color + "_" + star;
-                    GameObject p = Host.Prefab(avatar);
-                    Child(Child(p.transform, "Model").transform, "Sprite").AddComponent<SpriteRenderer>().sprite = Blank(avatar);
-                    p.AddComponent<BoxCollider>();
-                    Item item = p.AddComponent<Item>();
+                    GameObject prefab = Host.Prefab(avatar);
+                    Child(Child(prefab.transform, "Model").transform, "Sprite").AddComponent<SpriteRenderer>().sprite = Blank(avatar);
+                    prefab.AddComponent<BoxCollider>();
+                    Item item = prefab.AddComponent<Item>();
                     item.id = type * 100 + color * 10 + star;
                     item.nameItem = itemNames[type][color % 4];
                     item.avatar = avatar;
@@ -159,7 +159,7 @@ public static class GameAssets
                     }
                     item.imageInventory = Blank(avatar);
                     items[type].Add(item);
-                    Host.RegisterResource("Item/" + itemTypes[type] + "/" + avatar, p);
+                    Host.RegisterResource("Item/" + itemTypes[type] + "/" + avatar, prefab);
                     Host.RegisterResource("ItemIcon/" + avatar, Blank(avatar));
                 }
         }
@@ -184,14 +184,14 @@ public static class GameAssets
             ("MaokaiC", 8, typeof(MaokaiCController), typeof(EnemySkeletonManager), typeof(MaokaiCExplosive), 60, 50, 0, 1f),
             ("MaokaiM", 9, typeof(MaokaiMController), typeof(MaokaiMManager), typeof(MaokaiMAttack), 500, 45, 20, 2f),
         };
-        foreach (var k in kinds)
+        foreach (var kind in kinds)
         {
             EnemySkeleton data = ScriptableObject.CreateInstance<EnemySkeleton>();
-            data.name = k.name;
-            data.health = k.health;
-            data.damage = k.damage;
-            data.armor = k.armor;
-            data.rangeAttack = k.range;
+            data.name = kind.name;
+            data.health = kind.health;
+            data.damage = kind.damage;
+            data.armor = kind.armor;
+            data.rangeAttack = kind.range;
             data.speed = 2;
             data.coin = 7;
             data.soul = 5;
@@ -199,25 +199,25 @@ public static class GameAssets
             data.silkSpeed = 8;
             data.timeBindingPlayer = 2;
 
-            GameObject p = Host.Prefab(k.name);
-            p.tag = "Enemy";
-            p.AddComponent<CapsuleCollider>();
-            p.AddComponent<Rigidbody>();
-            p.AddComponent<Animator>();
-            p.AddComponent<AudioSource>();
-            Entity entity = p.AddComponent<Entity>();
-            entity.id = k.id;
-            entity.image = Blank(k.name);
+            GameObject prefab = Host.Prefab(kind.name);
+            prefab.tag = "Enemy";
+            prefab.AddComponent<CapsuleCollider>();
+            prefab.AddComponent<Rigidbody>();
+            prefab.AddComponent<Animator>();
+            prefab.AddComponent<AudioSource>();
+            Entity entity = prefab.AddComponent<Entity>();
+            entity.id = kind.id;
+            entity.image = Blank(kind.name);
             entity.scaleArmor = entity.scaleDamage = entity.scaleHP = entity.scaleSpeed = entity.scaleCoin = entity.scaleSoul = 1;
-            ((EnemySkeletonController)p.AddComponent(k.controller)).data = data;
-            p.AddComponent(k.manager);
-            if (k.attack != null)
+            ((EnemySkeletonController)prefab.AddComponent(kind.controller)).data = data;
+            prefab.AddComponent(kind.manager);
+            if (kind.attack != null)
             {
-                GameObject hitbox = Child(p.transform, "Hitbox");
+                GameObject hitbox = Child(prefab.transform, "Hitbox");
                 hitbox.AddComponent<BoxCollider>().isTrigger = true;
-                hitbox.AddComponent(k.attack);
+                hitbox.AddComponent(kind.attack);
             }
-            enemies[k.name] = p;
+            enemies[kind.name] = prefab;
         }
 
         silk = Host.Prefab("Silk");
@@ -245,7 +245,7 @@ public static class GameAssets
         {
             GameObject prefab = Host.Prefab("Map" + (i + 1));
             MapDetail map = prefab.AddComponent<MapDetail>();
-            WaveManager wave = prefab.AddComponent<WaveManager>();
+            WaveManager waveManager = prefab.AddComponent<WaveManager>();
             map.mapName = "Campaign " + (i / 15 + 1) + " Level " + (i % 15 + 1);
             int first = i * (kinds.Count - 2) / 30;
             map.listEnemies = kinds.GetRange(first, 3);
@@ -269,10 +269,10 @@ public static class GameAssets
             float scale = 1 + i * 0.1f;
             for (int w = 0; w < 2 + i % 2; w++)
             {
-                Wave wv = new Wave { minPosCam = 20 * w, maxPosCam = 20 * w + 20 };
+                Wave wave = new Wave { minPosCam = 20 * w, maxPosCam = 20 * w + 20 };
                 for (int m = 0; m < 2; m++)
-                    wv.miniWaves.Add(Spawn((w + m) % 3, 2 + i / 10, 2 * m, scale));
-                wave.listWave.Add(wv);
+                    wave.miniWaves.Add(Spawn((w + m) % 3, 2 + i / 10, 2 * m, scale));
+                waveManager.listWave.Add(wave);
             }
             if (map.haveBoss)
             {
@@ -282,7 +282,7 @@ public static class GameAssets
                 boss.name = "Boss" + (i + 1);
                 boss.GetComponent<Entity>().isBoss = true;
                 map.listEnemies.Add(boss);
-                wave.listWave[wave.listWave.Count - 1].miniWaves.Add(Spawn(3, 1, 3, scale * 5));
+                waveManager.listWave[waveManager.listWave.Count - 1].miniWaves.Add(Spawn(3, 1, 3, scale * 5));
             }
             maps[i] = prefab;
         }
@@ -397,8 +397,8 @@ public static class GameAssets
             {
                 // Children: 0 open, 1 locked, 2 done, 3 stars (child 1 holds three), 4 flag.
                 slots[i] = Child(pages[p].transform, "Map" + (p * 15 + i + 1)).transform;
-                foreach (string c in new[] { "Open", "Locked", "Done", "Stars", "Flag" })
-                    Child(slots[i], c, false);
+                foreach (string childName in new[] { "Open", "Locked", "Done", "Stars", "Flag" })
+                    Child(slots[i], childName, false);
                 Child(slots[i].GetChild(3), "Back");
                 Transform gold = Child(slots[i].GetChild(3), "Gold").transform;
                 for (int s = 0; s < 3; s++)

@@ -249,8 +249,8 @@ public static class MainMenuScene
         GameObject detail = GameAssets.Child(root.transform, "PopUpItem", false);
         GameAssets.Set(craft, "popUpItemInventory", detail);
         GameAssets.Set(craft, "avatar", ItemIcon(detail.transform, "Avatar"));
-        foreach (string f in new[] { "itemName", "itemLevel", "itemValueBase", "itemOptions" })
-            GameAssets.Set(craft, f, GameAssets.Child<Text>(detail.transform, f));
+        foreach (string field in new[] { "itemName", "itemLevel", "itemValueBase", "itemOptions" })
+            GameAssets.Set(craft, field, GameAssets.Child<Text>(detail.transform, field));
         GameAssets.Set(craft, "buttonLock", GameAssets.Child(detail.transform, "Locked", false));
         GameAssets.Set(craft, "buttonUnLock", GameAssets.Child(detail.transform, "UnLocked"));
         GameAssets.Set(craft, "popup_openSlot", GameAssets.Child(root.transform, "PopUpOpenSlot", false));
@@ -275,8 +275,8 @@ public static class MainMenuScene
         // The labels beside these texts, which ChangeUI translates.
         Caption(content.transform, "MaxLevel", "MAX LV");
         Caption(content.transform, "Rate", "SUCCESS RATE");
-        foreach (string f in new[] { "txtLevelBeforeEvolve", "txtLevelAfterEvolve", "txtValueBeforeEvolve", "txtValueAfterEvolve", "txtNameValueEvolve", "txtRateEvolve", "txtRateHammer" })
-            GameAssets.Set(craft, f, GameAssets.Child<Text>(content.transform, f));
+        foreach (string field in new[] { "txtLevelBeforeEvolve", "txtLevelAfterEvolve", "txtValueBeforeEvolve", "txtValueAfterEvolve", "txtNameValueEvolve", "txtRateEvolve", "txtRateHammer" })
+            GameAssets.Set(craft, field, GameAssets.Child<Text>(content.transform, field));
         GameObject[] checks = new GameObject[3];
         for (int i = 0; i < 3; i++)
             checks[i] = GameAssets.Child(GameAssets.Child(evolve.transform, "Hammer" + i).transform, "Check", false);
@@ -293,8 +293,8 @@ public static class MainMenuScene
         GameAssets.Set(ui, "starTitle", Marks(success.transform, "Title", 5));
         GameAssets.Set(ui, "imgItem", GameAssets.Child<Image>(success.transform, "Item"));
         GameAssets.Set(ui, "starImg", Marks(success.transform, "Stars", 5));
-        foreach (string f in new[] { "txtNameValue", "txtLevelBefore", "txtLevelAfter", "txtValueBefore", "txtValueAfter", "txtOptions" })
-            GameAssets.Set(ui, f, GameAssets.Child<Text>(success.transform, f));
+        foreach (string field in new[] { "txtNameValue", "txtLevelBefore", "txtLevelAfter", "txtValueBefore", "txtValueAfter", "txtOptions" })
+            GameAssets.Set(ui, field, GameAssets.Child<Text>(success.transform, field));
         GameAssets.Set(ui, "arrows", Marks(success.transform, "Arrows", 3));
         GameAssets.Set(craft, "popUpSuccess", success);
     }
@@ -355,17 +355,17 @@ public static class MainMenuScene
         GameAssets.Set(skill, "listLevelUpgrade", Enumerable.Range(0, 20).Select(i => GameAssets.Child<Image>(levels, "Pip" + i, false)).ToArray());
         GameAssets.Set(skill, "inforImg", GameAssets.Child<Image>(main, "Infor"));
         GameAssets.Set(skill, "BGInforImg", GameAssets.Child<Image>(main, "BGInfor"));
-        foreach (string f in new[] { "inforBGSKill", "inforBGPassive", "spriteSkillPoint", "spriteCoin" })
-            GameAssets.Set(skill, f, GameAssets.Blank(f));
-        foreach (string f in new[] { "txtSkillPoint", "txtNameUpgrade", "txtDesUpgrade", "txtInforUpgrade", "txtValueNeedUpgrade" })
-            GameAssets.Set(skill, f, GameAssets.Child<Text>(main, f));
+        foreach (string field in new[] { "inforBGSKill", "inforBGPassive", "spriteSkillPoint", "spriteCoin" })
+            GameAssets.Set(skill, field, GameAssets.Blank(field));
+        foreach (string field in new[] { "txtSkillPoint", "txtNameUpgrade", "txtDesUpgrade", "txtInforUpgrade", "txtValueNeedUpgrade" })
+            GameAssets.Set(skill, field, GameAssets.Child<Text>(main, field));
         GameObject button = GameAssets.Child(main, "ButtonUpgrade");
         GameAssets.Child(button.transform, "IconSkillPoint");
         GameAssets.Child(button.transform, "IconCoin", false);
         GameAssets.Set(skill, "btnUpgradeEnable", button);
         GameAssets.Set(skill, "effectUpgradeIcon", GameAssets.Child(main, "EffectIcon", false));
         GameAssets.Set(skill, "fxLevelUp", GameAssets.Child(main, "FxLevelUp", false));
-        foreach (string f in new[] { "clipUpgradeSuccess", "clipUpgradeSuccess2", "clipUpgradeError" })
-            GameAssets.Set(skill, f, GameAssets.Clip(f.Substring(4)));
+        foreach (string field in new[] { "clipUpgradeSuccess", "clipUpgradeSuccess2", "clipUpgradeError" })
+            GameAssets.Set(skill, field, GameAssets.Clip(field.Substring(4)));
     }
 }

@@ -533,17 +533,17 @@ namespace UnityEngine
                 return v;
             if (v is Array a)
             {
-                Array n = Array.CreateInstance(t.GetElementType(), a.Length);
+                Array newArray = Array.CreateInstance(t.GetElementType(), a.Length);
                 for (int i = 0; i < a.Length; i++)
-                    n.SetValue(CopyValue(a.GetValue(i), map), i);
-                return n;
+                    newArray.SetValue(CopyValue(a.GetValue(i), map), i);
+                return newArray;
             }
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
             {
-                IList n = (IList)Activator.CreateInstance(t);
+                IList newList = (IList)Activator.CreateInstance(t);
                 foreach (object e in (IList)v)
-                    n.Add(CopyValue(e, map));
-                return n;
+                    newList.Add(CopyValue(e, map));
+                return newList;
             }
             if (!SerializableType(t))
                 return Skip;

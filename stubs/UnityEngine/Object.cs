@@ -22,8 +22,8 @@ namespace UnityEngine
 
         public static bool operator ==(Object a, Object b)
         {
-            bool la = Alive(a), lb = Alive(b);
-            return la && lb ? ReferenceEquals(a, b) : la == lb;
+            bool aliveA = Alive(a), aliveB = Alive(b);
+            return aliveA && aliveB ? ReferenceEquals(a, b) : aliveA == aliveB;
         }
 
         public static bool operator !=(Object a, Object b) { return !(a == b); }

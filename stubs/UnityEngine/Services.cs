@@ -188,11 +188,11 @@ namespace UnityEngine
                 w.WriteRawValue(Convert.ToString(v, CultureInfo.InvariantCulture));
             else if (t.IsArray || t.IsGenericType)
             {
-                Type e = t.IsArray ? t.GetElementType() : t.GetGenericArguments()[0];
+                Type elementType = t.IsArray ? t.GetElementType() : t.GetGenericArguments()[0];
                 w.WriteStartArray();
                 if (v != null)
                     foreach (object item in (IList)v)
-                        WriteValue(w, item, e);
+                        WriteValue(w, item, elementType);
                 w.WriteEndArray();
             }
             else
@@ -222,9 +222,9 @@ namespace UnityEngine
             {
                 if (v.ValueKind != JsonValueKind.Array)
                     return current;
-                Type et = t.IsArray ? t.GetElementType() : t.GetGenericArguments()[0];
-                List<object> items = v.EnumerateArray().Select(x => ReadValue(x, et, et.IsValueType ? Activator.CreateInstance(et) : null)).ToList();
-                IList list = t.IsArray ? Array.CreateInstance(et, items.Count) : (IList)Activator.CreateInstance(t);
+                Type elementType = t.IsArray ? t.GetElementType() : t.GetGenericArguments()[0];
+                List<object> items = v.EnumerateArray().Select(x => ReadValue(x, elementType, elementType.IsValueType ? Activator.CreateInstance(elementType) : null)).ToList();
+                IList list = t.IsArray ? Array.CreateInstance(elementType, items.Count) : (IList)Activator.CreateInstance(t);
                 for (int i = 0; i < items.Count; i++)
                 {
                     if (t.IsArray)

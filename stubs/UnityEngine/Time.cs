@@ -79,21 +79,21 @@ namespace UnityEngine
                 }
                 if (done)
                     return;
-                object y = top.Current;
-                if (y is IEnumerator nested)
+                object yielded = top.Current;
+                if (yielded is IEnumerator nested)
                 {
                     stack.Push(nested);
                     continue;
                 }
                 yieldFrame = Time.frameCount;
-                if (y is WaitForSeconds ws)
+                if (yielded is WaitForSeconds ws)
                     resumeAt = Time.now + ws.seconds;
-                else if (y is WaitForSecondsRealtime wr)
+                else if (yielded is WaitForSecondsRealtime wr)
                 {
                     realtime = true;
                     resumeAt = Time.realNow + wr.seconds;
                 }
-                else if (y is Coroutine c)
+                else if (yielded is Coroutine c)
                     waitFor = c;
                 return;
             }
