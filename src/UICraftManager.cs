@@ -61,10 +61,10 @@ public class UICraftManager : MonoBehaviour {
         ScaleUI ();
         ResetUI(curIndexTypeInventory);
 
-        ChangeUI233(popupConfirmEvolve);
-        ChangeUI233(popUpFailed); 
-        ChangeUI233(popUpSuccess); 
-        ChangeUI233(popUpItemInventory);
+        ChangeUIPopUp(popupConfirmEvolve);
+        ChangeUIPopUp(popUpFailed); 
+        ChangeUIPopUp(popUpSuccess); 
+        ChangeUIPopUp(popUpItemInventory);
     }
 
     /// <summary>
@@ -374,7 +374,7 @@ public class UICraftManager : MonoBehaviour {
      
         itemOptions.font=MainMenuManager.instance.txtStamina.font;
          itemOptions.fontSize =35;
-        itemOptions.text = ModifyData1(info);
+        itemOptions.text = ModifyOptionsText(info);
     }
 
     public void ButtonClosePopUpDetail(){
@@ -1138,7 +1138,7 @@ public class UICraftManager : MonoBehaviour {
     /// ARMOR PER LEVEL before INCREASE ARMOR, come first so that the shorter match cannot break
     /// them.
     /// </summary>
-    string ModifyData1(string text)
+    string ModifyOptionsText(string text)
     {
         Debug.Log("武器信息222 " + text);
         if (text.Contains("BONUS EXP GAINS"))
@@ -1337,7 +1337,7 @@ public class UICraftManager : MonoBehaviour {
     /// <summary>
     /// Unlike ChangeUI, this scans obj itself and all of its children.
     /// </summary>
-    private void ChangeUI233(GameObject obj)
+    private void ChangeUIPopUp(GameObject obj)
     {
         RectTransform[] rectTransforms = obj.gameObject.transform.GetComponentsInChildren<RectTransform>();
         for (int i = 0; i < rectTransforms.Length; i++)

@@ -19,7 +19,7 @@ public class UIShopComboSale : MonoBehaviour
         // Label replacement runs in Awake, before Start fills in the pack prices, so the "Price"
         // texts are already set when ChangePrice runs.
         ChangeUI();
-        ChangeUI23();
+        ChangeUIPrice();
     }
 
     public void ButtonIAP(int index)
@@ -208,7 +208,7 @@ public class UIShopComboSale : MonoBehaviour
             }
         }
     }
-    private void ChangeUI23()
+    private void ChangeUIPrice()
     {
         // Every Text child named "Price" is overwritten with the watch-ad caption, whatever price
         // it held in the prefab.

@@ -61,8 +61,8 @@ public class UIShopManager : MonoBehaviour
             instance = this;
         }
 
-        ChangeUI1();
-        ChangeUI2();
+        ChangeUIFullSlot();
+        ChangeUIConfirmBuy();
     }
 
     private void Start()
@@ -76,7 +76,7 @@ public class UIShopManager : MonoBehaviour
         {
             if (listPacks[i].name == "ListPackGem")
             {
-                ChangePrice1(listPacks[i]);
+                ChangePriceGem(listPacks[i]);
             }
             else
             {
@@ -984,7 +984,7 @@ public class UIShopManager : MonoBehaviour
             print("packStamina价格 " + packStamina[i].priceGem);
         }
     }
-    void ChangeUI1()
+    void ChangeUIFullSlot()
     {
         RectTransform[] rectTransforms = popUp_fullSlot.gameObject.transform.GetComponentsInChildren<RectTransform>(true);
 
@@ -1006,7 +1006,7 @@ public class UIShopManager : MonoBehaviour
         }
     }
 
-    void ChangeUI2()
+    void ChangeUIConfirmBuy()
     {
         RectTransform[] rectTransforms = popUpConfirmBuy.gameObject.transform.GetComponentsInChildren<RectTransform>();
 
@@ -1033,14 +1033,14 @@ public class UIShopManager : MonoBehaviour
     {
         UIShopComboSale.instance.ChangePrice();
 
-        ChangePrice1(listPacks[3]);
+        ChangePriceGem(listPacks[3]);
     }
 
     /// <summary>
     /// Objects with a Text get keyword replacement. Objects without a Text are matched by name to
     /// show their watched-video progress.
     /// </summary>
-    void ChangePrice1(GameObject packList)
+    void ChangePriceGem(GameObject packList)
     {
         RectTransform[] rectTransforms = packList.gameObject.transform.GetComponentsInChildren<RectTransform>();
         for (int i = 0; i < rectTransforms.Length; i++)
