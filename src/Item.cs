@@ -29,16 +29,16 @@ public class Item : MonoBehaviour
             {
                 switch (type)
                 {
-                    case 1:
+                    case (int)TYPE_ITEM.WEAPON:
                         ItemsManager.instance.AddSword(this);
                         break;
-                    case 2:
+                    case (int)TYPE_ITEM.ARMOR:
                         ItemsManager.instance.AddArmor(this);
                         break;
-                    case 3:
+                    case (int)TYPE_ITEM.RING:
                         ItemsManager.instance.AddRing(this);
                         break;
-                    case 4:
+                    case (int)TYPE_ITEM.PENDANT:
                         ItemsManager.instance.AddPendant(this);
                         break;
                 }

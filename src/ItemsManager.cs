@@ -32,10 +32,10 @@ public class ItemsManager : MonoBehaviour
         listRings = Load<ListRings>("ListRings");
         listPendants = Load<ListPendants>("ListPendants");
 
-        curSword = GetEquipped(listSwords.listSwords, 1);
-        curArmor = GetEquipped(listArmors.listArmors, 2);
-        curRing = GetEquipped(listRings.listRings, 3);
-        curPendant = GetEquipped(listPendants.listPendants, 4);
+        curSword = GetEquipped(listSwords.listSwords, (int)TYPE_ITEM.WEAPON);
+        curArmor = GetEquipped(listArmors.listArmors, (int)TYPE_ITEM.ARMOR);
+        curRing = GetEquipped(listRings.listRings, (int)TYPE_ITEM.RING);
+        curPendant = GetEquipped(listPendants.listPendants, (int)TYPE_ITEM.PENDANT);
     }
 
     T Load<T>(string key) where T : new()
@@ -78,16 +78,16 @@ public class ItemsManager : MonoBehaviour
         baseItem.rateUpgradeFake = item.rateUpgradeFake;
         switch (item.type)
         {
-            case 1:
+            case (int)TYPE_ITEM.WEAPON:
                 baseItem.damage = item.valueBase;
                 break;
-            case 2:
+            case (int)TYPE_ITEM.ARMOR:
                 baseItem.armor = item.valueBase;
                 break;
-            case 3:
+            case (int)TYPE_ITEM.RING:
                 baseItem.perRateCrit = item.valueBase;
                 break;
-            case 4:
+            case (int)TYPE_ITEM.PENDANT:
                 baseItem.perIncHealth = item.valueBase;
                 break;
         }
@@ -198,16 +198,16 @@ public class ItemsManager : MonoBehaviour
     {
         switch (typeItem)
         {
-            case 1:
+            case (int)TYPE_ITEM.WEAPON:
                 SaveSwords();
                 break;
-            case 2:
+            case (int)TYPE_ITEM.ARMOR:
                 SaveArmors();
                 break;
-            case 3:
+            case (int)TYPE_ITEM.RING:
                 SaveRings();
                 break;
-            case 4:
+            case (int)TYPE_ITEM.PENDANT:
                 SavePendants();
                 break;
         }
@@ -229,16 +229,16 @@ public class ItemsManager : MonoBehaviour
         item.star++;
         switch (item.typeItem)
         {
-            case 1:
+            case (int)TYPE_ITEM.WEAPON:
                 item.damage += item.valueUpgrade;
                 break;
-            case 2:
+            case (int)TYPE_ITEM.ARMOR:
                 item.armor += item.valueUpgrade;
                 break;
-            case 3:
+            case (int)TYPE_ITEM.RING:
                 item.perRateCrit += item.valueUpgrade;
                 break;
-            case 4:
+            case (int)TYPE_ITEM.PENDANT:
                 item.perIncHealth += item.valueUpgrade;
                 break;
         }

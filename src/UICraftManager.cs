@@ -726,19 +726,19 @@ public class UICraftManager : MonoBehaviour {
         for(int i = 0; i < listMaterialPowerUp.Count ; i++){
             switch (listMaterialPowerUp[i].typeItem)
             {
-                case 1:
+                case (int)TYPE_ITEM.WEAPON:
                     ItemsManager.instance.listSwords.listSwords.Remove(listMaterialPowerUp[i]);
                     ItemsManager.instance.SaveSwords();
                     break;
-                case 2:
+                case (int)TYPE_ITEM.ARMOR:
                     ItemsManager.instance.listArmors.listArmors.Remove(listMaterialPowerUp[i]);
                     ItemsManager.instance.SaveArmors();
                     break;
-                case 3:
+                case (int)TYPE_ITEM.RING:
                     ItemsManager.instance.listRings.listRings.Remove(listMaterialPowerUp[i]);
                     ItemsManager.instance.SaveRings();
                     break;
-                case 4:
+                case (int)TYPE_ITEM.PENDANT:
                     ItemsManager.instance.listPendants.listPendants.Remove(listMaterialPowerUp[i]);
                     ItemsManager.instance.SavePendants();
                     break;
@@ -825,19 +825,19 @@ public class UICraftManager : MonoBehaviour {
 
             txtNameValueEvolve.text = ConstManager.DATA_DES_VALUE_MAIN[curItemEvolve.typeItem-1] + ".";
             switch (curItemEvolve.typeItem) {
-            case 1:
+            case (int)TYPE_ITEM.WEAPON:
                 txtValueBeforeEvolve.text = curItemEvolve.damage + string.Empty;
                 txtValueAfterEvolve.text = (curItemEvolve.damage + curItemEvolve.valueUpgrade) + string.Empty;
                 break;
-            case 2:
+            case (int)TYPE_ITEM.ARMOR:
                 txtValueBeforeEvolve.text = curItemEvolve.armor + string.Empty;
                 txtValueAfterEvolve.text = (curItemEvolve.armor + curItemEvolve.valueUpgrade) + string.Empty;
                 break;
-            case 3:
+            case (int)TYPE_ITEM.RING:
                 txtValueBeforeEvolve.text = curItemEvolve.perRateCrit + "%";
                 txtValueAfterEvolve.text = (curItemEvolve.perRateCrit + curItemEvolve.valueUpgrade) + "%";
                 break;
-            case 4:
+            case (int)TYPE_ITEM.PENDANT:
                 txtValueBeforeEvolve.text = "+" + curItemEvolve.perIncHealth + "%";
                 txtValueAfterEvolve.text = "+" + (curItemEvolve.perIncHealth + curItemEvolve.valueUpgrade) + "%";
                 break;
@@ -932,19 +932,19 @@ public class UICraftManager : MonoBehaviour {
         for(int i=0; i< listMaterialEvolve.Count ; i++){
             switch (listMaterialEvolve[i].typeItem)
             {
-                case 1:
+                case (int)TYPE_ITEM.WEAPON:
                     ItemsManager.instance.listSwords.listSwords.Remove(listMaterialEvolve[i]);
                     ItemsManager.instance.SaveSwords();
                     break;
-                case 2:
+                case (int)TYPE_ITEM.ARMOR:
                     ItemsManager.instance.listArmors.listArmors.Remove(listMaterialEvolve[i]);
                     ItemsManager.instance.SaveArmors();
                     break;
-                case 3:
+                case (int)TYPE_ITEM.RING:
                     ItemsManager.instance.listRings.listRings.Remove(listMaterialEvolve[i]);
                     ItemsManager.instance.SaveRings();
                     break;
-                case 4:
+                case (int)TYPE_ITEM.PENDANT:
                     ItemsManager.instance.listPendants.listPendants.Remove(listMaterialEvolve[i]);
                     ItemsManager.instance.SavePendants();
                     break;

@@ -48,21 +48,21 @@ public class UIEvolveSuccess : MonoBehaviour
         // Only types 1 to 4 set these texts; any other type keeps the previous values.
         switch (item.typeItem)
         {
-            case 1:
+            case (int)TYPE_ITEM.WEAPON:
                 // The before value is the current stat minus the upgrade gain, e.g. damage 120
                 // with valueUpgrade 20 shows 100.
                 txtValueBefore.text = (item.damage - item.valueUpgrade) + string.Empty;
                 txtValueAfter.text = item.damage + string.Empty;
                 break;
-            case 2:
+            case (int)TYPE_ITEM.ARMOR:
                 txtValueBefore.text = (item.armor - item.valueUpgrade) + string.Empty;
                 txtValueAfter.text = item.armor + string.Empty;
                 break;
-            case 3:
+            case (int)TYPE_ITEM.RING:
                 txtValueBefore.text = ((item.perRateCrit - item.valueUpgrade)) + "%";
                 txtValueAfter.text = (item.perRateCrit) + "%";
                 break;
-            case 4:
+            case (int)TYPE_ITEM.PENDANT:
                 txtValueBefore.text = "+" + ((item.perIncHealth - item.valueUpgrade)) + "%";
                 txtValueAfter.text = "+" + (item.perIncHealth) + "%";
                 break;

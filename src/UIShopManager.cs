@@ -348,16 +348,16 @@ public class UIShopManager : MonoBehaviour
                     // list.
                     switch (itemBuy.type)
                     {
-                        case 1:
+                        case (int)TYPE_ITEM.WEAPON:
                             ItemsManager.instance.AddSword(itemBuy);
                             break;
-                        case 2:
+                        case (int)TYPE_ITEM.ARMOR:
                             ItemsManager.instance.AddArmor(itemBuy);
                             break;
-                        case 3:
+                        case (int)TYPE_ITEM.RING:
                             ItemsManager.instance.AddRing(itemBuy);
                             break;
-                        case 4:
+                        case (int)TYPE_ITEM.PENDANT:
                             ItemsManager.instance.AddPendant(itemBuy);
                             break;
                     }
@@ -456,7 +456,7 @@ public class UIShopManager : MonoBehaviour
 
             // Swords (type 1) are tilted by -45 degrees. Every other type is reset to zero,
             // because the slot may still carry the tilt from an earlier sword.
-            if (item.type == 1)
+            if (item.type == (int)TYPE_ITEM.WEAPON)
             {
                 slot.GetChild(1).localEulerAngles = new Vector3(0, 0, -45);
             }
@@ -556,16 +556,16 @@ public class UIShopManager : MonoBehaviour
 
                     switch (itemBuy.type)
                     {
-                        case 1:
+                        case (int)TYPE_ITEM.WEAPON:
                             ItemsManager.instance.AddSword(itemBuy);
                             break;
-                        case 2:
+                        case (int)TYPE_ITEM.ARMOR:
                             ItemsManager.instance.AddArmor(itemBuy);
                             break;
-                        case 3:
+                        case (int)TYPE_ITEM.RING:
                             ItemsManager.instance.AddRing(itemBuy);
                             break;
-                        case 4:
+                        case (int)TYPE_ITEM.PENDANT:
                             ItemsManager.instance.AddPendant(itemBuy);
                             break;
                     }
@@ -649,7 +649,7 @@ public class UIShopManager : MonoBehaviour
             slot.gameObject.SetActive(true);
             slot.GetChild(1).GetComponent<SpriteRenderer>().sprite = items[i].item.transform.GetChild(0).GetChild(0).GetComponent<SpriteRenderer>().sprite;
 
-            if (item.type == 1)
+            if (item.type == (int)TYPE_ITEM.WEAPON)
             {
                 slot.GetChild(1).localEulerAngles = new Vector3(0, 0, -45);
             }
